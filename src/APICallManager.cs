@@ -414,7 +414,7 @@ public class APICallManager : MonoBehaviour
 
 				// The scene moves on only during game start. At other times the settings are just
 				// refreshed.
-				if (GameData.m_GameState == GameState.GameStart) {
+				if (GameData.m_GameState == GameState.Intro) {
 					GameManager.instant.SendMessageProxy (ObjectNames.m_IntroObj, "MoveMainScene");
 				}
 

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 
 using Newtonsoft.Json;
 
-using Photon;
 
 using UnityEngine.EventSystems;
 using UnityEngine.Networking;

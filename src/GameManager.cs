@@ -244,7 +244,7 @@ public class GameManager : MonoBehaviour {
 					GUI.Label(new Rect(Screen.width - 150, 70, 150, 30), "Meaning : " + GameData.m_QuestionDic[LOBData.mCurrentQuestionNum].mMeaning);
 				}
 			}
-			else if(GameData.m_GameMode == GameMode.WondoBabo)
+			else if(GameData.m_GameMode == GameMode.WordBuster)
 			{
 				if(GameData.m_QuestionDic.ContainsKey(WBData.mCurrentRound))
 				{

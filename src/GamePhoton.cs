@@ -57,7 +57,7 @@ public class GamePhoton : PhotonClient
 			{
 				// In GameOfLife mode a disconnect only marks the state; there is no reconnect,
 				// popup or quit.
-				if(GameData.m_GameMode == GameData.GameMode.GameOfLife)
+				if(GameData.m_GameMode == GameMode.WordBuster)
 				{
 					LOBData.mServerState = ServerState.DisConnected;
 				}

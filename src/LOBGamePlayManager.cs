@@ -1,4 +1,3 @@
-using BoardGame;
 using UnityEngine;
 
 /// <summary>
@@ -52,7 +51,7 @@ public class LOBGamePlayManager : LOBGameProcess
         {
             AddGameWattingTimer();
         }
-        if (mRoundStep == RoundStep.Start && !mGameStartBool)
+        if (mRoundStep == RoundStep.Ready && !mGameStartBool)
         {
             // Waits here until the current question's audio has finished downloading; only then
             // does the round advance to Watting and ask the network to start the next step, so

@@ -1057,7 +1057,7 @@ public class LOBGameProcess : MonoBehaviour
 					mSoundManager.EffectSoundPlay(SoundData.mMyTurnStr);
 				}
 
-				if(LOBData.mConnectRoom.mGameMode == LOBGameMode.OneByOne)
+				if(LOBData.mConnectRoom.mGameMode == LOBGameMode.TurnByTurn)
 				{
 					string mStr = mFirstWordStartStr0;
 					mStr = mStr.Replace("mUser", LOBData.mCurrentPlayerName);
@@ -1087,7 +1087,7 @@ public class LOBGameProcess : MonoBehaviour
 					mSoundManager.EffectSoundPlay(SoundData.mMyTurnStr);
 				}
 
-				if(LOBData.mConnectRoom.mGameMode == LOBGameMode.OneByOne)
+				if(LOBData.mConnectRoom.mGameMode == LOBGameMode.TurnByTurn)
 				{
 					string mStr = mNextWordStartStr0;
 					mStr = mStr.Replace("mUser", LOBData.mCurrentPlayerName);
@@ -1151,7 +1151,7 @@ public class LOBGameProcess : MonoBehaviour
 			{
 				if(_isFirstStart)
 				{
-					if(LOBData.mConnectRoom.mGameMode == LOBGameMode.OneByOne)
+					if(LOBData.mConnectRoom.mGameMode == LOBGameMode.TurnByTurn)
 					{
 						string mStr = mFirstWordStartStr0;
 						mStr = mStr.Replace("mUser", LOBData.mCurrentPlayerName);
@@ -1170,7 +1170,7 @@ public class LOBGameProcess : MonoBehaviour
 				}
 				else
 				{
-					if(LOBData.mConnectRoom.mGameMode == LOBGameMode.OneByOne)
+					if(LOBData.mConnectRoom.mGameMode == LOBGameMode.TurnByTurn)
 					{
 						string mStr = mNextWordStartStr0;
 						mStr = mStr.Replace("mUser", LOBData.mCurrentPlayerName);
@@ -1192,7 +1192,7 @@ public class LOBGameProcess : MonoBehaviour
 			}
 			else
 			{
-				if(LOBData.mConnectRoom.mGameMode == LOBGameMode.OneByOne)
+				if(LOBData.mConnectRoom.mGameMode == LOBGameMode.TurnByTurn)
 				{
 					ContentAddProcess(string.Empty);
 

@@ -230,7 +230,7 @@ public class MainManager : MonoBehaviour
     {
         // Connects only while the server state still has its default value, so repeated ranking
         // views do not reconnect.
-        if (default(GameServerState) == LOBData.mServerState)
+        if (default(ServerState) == LOBData.mServerState)
         {
             mPhotonNetwork.GetConnectServerInfo();
         }

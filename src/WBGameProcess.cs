@@ -685,7 +685,7 @@ public class WBGameProcess : MonoBehaviour
 
                 // The wrong answer is shown in lower case, while the correct word is stored as
                 // given.
-                RoundResultDataSave("[FF5E00]" + value.ToLower() + "[-]", (int)AnswerResult.Wrong);
+                RoundResultDataSave("[FF5E00]" + value.ToLower() + "[-]", (int)AnswerResult.Incorrect);
 
                 FinishedProcess();
             }
@@ -723,7 +723,7 @@ public class WBGameProcess : MonoBehaviour
                 this.ContentAddProcess(_infoStr);
 
                 //결과 데이터 쌓기
-                RoundResultDataSave("[FF0000]Time Over[-]", (int)AnswerResult.Wrong);
+                RoundResultDataSave("[FF0000]Time Over[-]", (int)AnswerResult.Incorrect);
 
                 FinishedProcess();
             }

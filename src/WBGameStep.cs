@@ -1,0 +1,10 @@
+/// <summary>
+/// WBのゲーム進行
+/// </summary>
+public enum WBGameStep
+{
+	None,
+	GameLoding,
+	GamePlay,
+	GameResult,
+}
