@@ -70,12 +70,14 @@ namespace UnityEngine
 			foreach (var go in s_Objects.ToArray())
 				if (go.transform.m_Parent == null && !go.m_DontDestroy)
 					DestroyNow(go);
+			bool first = LoadedLevelName == "";
 			LoadedLevelName = name;
 			BeginBuild();
 			BuildScene(name);
 			EndBuild();
-			foreach (var mb in Live())
-				Call(mb, "OnLevelWasLoaded", index, true);
+			if (!first)
+				foreach (var mb in Live())
+					Call(mb, "OnLevelWasLoaded", index, true);
 		}
 
 		/// <summary>A key held for the next frame.</summary>
@@ -215,7 +217,8 @@ namespace UnityEngine
 				Invoke(mb, m, value, hasValue);
 		}
 
-		internal static void SendMessage(GameObject go, string name, object value, bool hasValue)
+		/// <summary>GameObject.SendMessage; without requireReceiver a missing method is no error (NGUI's event messages).</summary>
+		public static bool SendMessage(GameObject go, string name, object value, bool hasValue, bool requireReceiver = true)
 		{
 			bool any = false;
 			if (!Object.Dead(go) && go.activeInHierarchy)
@@ -227,8 +230,9 @@ namespace UnityEngine
 					any = true;
 					Invoke((MonoBehaviour)c, m, value, hasValue);
 				}
-			if (!any)
+			if (!any && requireReceiver)
 				Debug.LogError("SendMessage " + name + " has no receiver!");
+			return any;
 		}
 
 		static MethodInfo Method(Type type, string name, bool hasValue)
