@@ -398,7 +398,7 @@ namespace UnityEngine
 			{
 				if (!co.m_Done && (co.m_Owner.m_Destroyed || !co.m_Owner.gameObject.activeInHierarchy))
 					co.m_Done = true;
-				if (!co.m_Done && Ready(co))
+				if (!co.m_Done && co.m_Frame < FrameCount && Ready(co))
 					Step(co);
 			}
 			s_Coroutines.RemoveAll(co => co.m_Done);
@@ -442,6 +442,7 @@ namespace UnityEngine
 					continue;
 				}
 				co.m_Wait = top.Current;
+				co.m_Frame = FrameCount;
 				if (co.m_Wait is IEnumerator nested)
 				{
 					co.m_Stack.Push(nested);
@@ -529,17 +530,17 @@ namespace UnityEngine
 
 		#region unwritten scene content
 		/// <summary>
-		/// Wires a scene component's serialized fields (public or [SerializeField]) of the game's own classes
+		/// Wires a scene component's serialized fields (public or [SerializeField], but not the engine's own)
 		/// as the unwritten scene would: GameObject and component fields get blank placeholders, fields of the
 		/// game's own component types the loaded object that has one, arrays the scene table's length,
 		/// strings "" and lists an empty list.
 		/// </summary>
 		internal static void Fill(Component c)
 		{
-			for (Type t = c.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+			for (Type t = c.GetType(); t != null && t.Namespace != typeof(Engine).Namespace; t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(HideInInspector)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField))))
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || f.IsDefined(typeof(HideInInspector)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField))))
 						continue;
 					Type ft = f.FieldType;
 					object value = f.GetValue(c);
