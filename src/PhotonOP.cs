@@ -23,4 +23,23 @@ public static class PhotonOP
 	public const byte OP_OVERLAP_USER_CONNECT = 17;
 	public const byte OP_DROP_GAME_RESULT = 18;
 	public const byte OP_INVITATION_RECEIVE = 19;
+
+	#region Request only (no response of the same code)
+	public const byte OP_USER_LIST_REQUEST = 20;
+	public const byte OP_OBSERVER_LIST_REQUEST = 21;
+	public const byte OP_ROOM_CODE_USE_ROOM_ENTER = 22;
+	public const byte OP_MAX_USER_CHANGE = 23;
+	public const byte OP_USER_GAME_READY = 24;
+	public const byte OP_GAME_START_READY = 25;
+	public const byte OP_GAME_DATA_LODING = 26;
+	public const byte OP_GAME_START = 27;
+	public const byte OP_REANSWER_CHANCE_ASK_RESULT = 28;
+	public const byte OP_NEXT_STEP = 29;
+	public const byte OP_NEXT_STEP_START = 30;
+	public const byte OP_GET_REWARD_UPDATE = 31;
+	public const byte OP_ROOM_CODE_USE_JOIN_ROOM = 32;
+	public const byte OP_CHANGE_ROOM_TITLE = 33;
+	public const byte OP_STAGE_LEAVE = 34;
+	public const byte OP_INVITATION_USER = 35;
+	#endregion
 }
