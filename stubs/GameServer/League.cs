@@ -182,7 +182,7 @@ static partial class Server
 	{
 		if (!OnTurn(s)) return;
 		var o = s.Room;
-		string action = Arg<string>(r, Req.ActionKey), text = Arg<string>(r, Req.TextKey) ?? "";
+		string action = Arg<string>(r, N.KeybordEventCode), text = Arg<string>(r, N.KeybordEventStringCode) ?? "";
 		var p = new Dictionary<byte, object> { [N.KeybordEventCode] = action == "Space" ? N.KeybordEventActionInput : action, [N.KeybordEventStringCode] = text };
 		switch (action)
 		{
@@ -220,7 +220,7 @@ static partial class Server
 	static void ReanswerChanceAskResult(Session s, OperationRequest r)
 	{
 		if (!OnTurn(s) || s.Answered) return;
-		if (Arg<bool>(r, Req.ResultKey)) { s.UsedPoint -= ReanswerCost; return; }
+		if (Arg<bool>(r, N.KeybordEventBoolCode)) { s.UsedPoint -= ReanswerCost; return; }
 		Record(s, s.LastSubmit, AnswerResult.Incorrect);
 		Reply(s, PhotonOP.OP_REANSWER_CHANCE_NO);
 		Send(Others(s.Room), PhotonEvent.EV_REANSWER_CHANCE_NO);
@@ -229,7 +229,7 @@ static partial class Server
 	static void HintUse(Session s, OperationRequest r)
 	{
 		if (!OnTurn(s) || s.Answered) return;
-		string type = Arg<string>(r, Req.TypeKey) ?? "", word = s.Room.Words[s.Room.QNum].word, text;
+		string type = Arg<string>(r, N.KeybordEventCode) ?? "", word = s.Room.Words[s.Room.QNum].word, text;
 		float cost = type == N.KeybordEventActionPass ? PassCost : HintCost;
 		switch (type)
 		{
@@ -278,7 +278,7 @@ static partial class Server
 		float winner = won ? WinnerPoint : 0, round = cleared ? AllRoundPoint : 0;
 		Reply(s, PhotonOP.OP_GAME_RESULT, new Dictionary<byte, object> { [N.GameResultData] = new Hashtable
 		{
-			["AllRoundClearPoint"] = AllRoundPoint, ["GameWinnerPoint"] = WinnerPoint, ["OneWordPassPoint"] = WordPoint, ["UseCost"] = -s.UsedPoint,
+			["AllRoundClearPoint"] = AllRoundPoint, ["GameWinnerPoint"] = WinnerPoint, ["OneWordPassPoint"] = WordPoint, ["UseCost"] = 0f - s.UsedPoint,
 			["Round"] = s.Room?.Rounds ?? 0, ["LastRound"] = s.Correct, ["Rank"] = s.Rank, ["AliveUser"] = s.Alive, ["CorrectAnswerNum"] = s.Correct,
 			["ResultRank"] = s.Rank, ["ResultWordReward"] = s.WordReward, ["ResultWinnerReward"] = winner, ["ResultRoundReward"] = round,
 			["ResultUsePoint"] = s.UsedPoint, ["ResultTotalObtainPoint"] = s.GamePoint + winner + round,

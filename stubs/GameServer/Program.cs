@@ -43,10 +43,26 @@ static partial class Server
 	static void Handle(Session s, OperationRequest r)
 	{
 		if (!Handlers.TryGetValue(r.OperationCode, out var h)) { Console.WriteLine($"{s} sent unknown op {r.OperationCode}"); return; }
-		Console.WriteLine($"{s} -> {h.Method.Name}");
-		if (s.ID == null && h != Login) return;
+		Console.WriteLine($"{s} -> {OpNames[r.OperationCode]}");
+		if (s.ID == null && r.OperationCode != PhotonOP.OP_ZERO) return;
 		h(s, r);
 	}
+
+	static readonly Dictionary<byte, Action<Session, OperationRequest>> Handlers = new Dictionary<byte, Action<Session, OperationRequest>>
+	{
+		[PhotonOP.OP_ZERO] = Login, [PhotonOP.OP_LOBBY_REQUEST] = StageSelect, [PhotonOP.OP_LOBBY_WAITING_LIST_CALL] = WaitingListCall,
+		[PhotonOP.OP_ROOM_LIST_RQUEST] = RoomListRequest, [PhotonOP.OP_STAGE_LEAVE] = StageLeave, [PhotonOP.OP_ROOM_CREATE] = RoomCreate,
+		[PhotonOP.OP_ROOM_ENTER] = RoomEnter, [PhotonOP.OP_ROOM_CODE_USE_ROOM_ENTER] = RoomCodeUseRoomEnter,
+		[PhotonOP.OP_ROOM_CODE_USE_JOIN_ROOM] = RoomCodeUseJoinRoom, [PhotonOP.OP_USER_LIST_REQUEST] = UserListRequest,
+		[PhotonOP.OP_OBSERVER_LIST_REQUEST] = ObserverListRequest, [PhotonOP.OP_MAX_USER_CHANGE] = MaxUserChange,
+		[PhotonOP.OP_CHANGE_ROOM_TITLE] = ChangeRoomTitle, [PhotonOP.OP_RANDOM_GUEST_GIVE_UP] = RandomGuestOn,
+		[PhotonOP.OP_USER_GAME_READY] = UserGameReady, [PhotonOP.OP_GAME_START_READY] = GameStartReady, [PhotonOP.OP_INVITATION_USER] = InvitationUser,
+		[PhotonOP.OP_GAME_DATA_LODING] = GameDataLoding, [PhotonOP.OP_GAME_START] = GameStart, [PhotonOP.OP_KEYBOARD_EVENT] = KeyboardEvent,
+		[PhotonOP.OP_REANSWER_CHANCE_ASK_RESULT] = ReanswerChanceAskResult, [PhotonOP.OP_NEXT_STEP] = NextStep,
+		[PhotonOP.OP_NEXT_STEP_START] = NextStepStart, [PhotonOP.OP_HINT_USE] = HintUse, [PhotonOP.OP_TIME_OVER] = TimeOver,
+		[PhotonOP.OP_GAME_RESULT] = GameResult, [PhotonOP.OP_GET_REWARD_UPDATE] = (s, r) => { }, [PhotonOP.OP_GO_LOBBY] = GoLobby,
+		[PhotonOP.OP_GO_WATTING_ROOM] = GoWattingRoom,
+	};
 
 	#region sending
 	static Dictionary<byte, string> Names(Type t) => t.GetFields().ToDictionary(f => (byte)f.GetValue(null), f => f.Name);
@@ -93,7 +109,7 @@ static partial class Server
 
 	static void StageSelect(Session s, OperationRequest r)
 	{
-		s.Level = Arg<int>(r, Req.LevelKey);
+		s.Level = Arg<int>(r, N.LogInOutResultCode);
 		Reply(s, PhotonOP.OP_LOBBY_REQUEST, new Dictionary<byte, object>
 		{
 			[N.LogInOutResultCode] = s.Level, [N.LobbyWaitingUserListData] = WaitingList(s, 0), [N.LogInOutUserData] = UserHash(s),
@@ -103,7 +119,7 @@ static partial class Server
 	static void StageLeave(Session s, OperationRequest r) => s.Level = -1;
 
 	static void WaitingListCall(Session s, OperationRequest r) =>
-		Reply(s, PhotonOP.OP_LOBBY_WAITING_LIST_CALL, new Dictionary<byte, object> { [N.LobbyWaitingUserListData] = WaitingList(s, Arg<int>(r, Req.TypeKey)) });
+		Reply(s, PhotonOP.OP_LOBBY_WAITING_LIST_CALL, new Dictionary<byte, object> { [N.LobbyWaitingUserListData] = WaitingList(s, Arg<int>(r, N.LobbyWaitingListType)) });
 
 	/// <summary>Users waiting in this lobby (not in a room): all (0), of my school (1), of my center (2).</summary>
 	static Dictionary<int, Hashtable> WaitingList(Session s, int type) =>
@@ -149,7 +165,7 @@ static partial class Server
 			Reply(s, PhotonOP.OP_ROOM_CREATE, new Dictionary<byte, object> { [N.RoomCreateResultCode] = false, [N.RoomCreateResultString] = "NoTicket" });
 			return;
 		}
-		var o = NewRoom(s, Arg<Hashtable>(r, Req.DataKey), true);
+		var o = NewRoom(s, Arg<Hashtable>(r, N.RoomCreateRoomDataCode), true);
 		Join(s, o, false);
 		Reply(s, PhotonOP.OP_ROOM_CREATE, new Dictionary<byte, object> { [N.RoomCreateResultCode] = true, [N.RoomCreateRoomDataCode] = RoomHash(o), [N.LogInOutUserData] = UserHash(s) });
 	}
@@ -157,18 +173,18 @@ static partial class Server
 	/// <summary>Quick entry: a waiting public room of the same kind with a free seat, or a new one.</summary>
 	static void RoomEnter(Session s, OperationRequest r)
 	{
-		var h = Arg<Hashtable>(r, Req.DataKey);
+		var h = Arg<Hashtable>(r, N.RoomEnterRoomDataCode);
 		var o = Rooms.FirstOrDefault(x => !x.Private && !x.Playing && x.Level == s.Level && x.Players.Count < x.MaxUser && x.Mode == Get<int>(h, "Mode")
 			&& x.Rounds == Get<int>(h, "Round") && x.MaxUser == Get<int>(h, "MaxUser"));
 		if (o == null && s.Ticket > 0) o = NewRoom(s, h, false);
 		Enter(s, o, false);
 	}
 
-	static void RoomCodeUseJoinRoom(Session s, OperationRequest r) => Enter(s, Rooms.FirstOrDefault(x => x.Code == Arg<string>(r, Req.CodeKey)), false);
+	static void RoomCodeUseJoinRoom(Session s, OperationRequest r) => Enter(s, Rooms.FirstOrDefault(x => x.Code == Arg<string>(r, N.RoomEnterDataRoomCode)), false);
 
 	static void RoomCodeUseRoomEnter(Session s, OperationRequest r)
 	{
-		var h = Arg<Hashtable>(r, Req.DataKey);
+		var h = Arg<Hashtable>(r, N.RoomEnterRoomDataCode);
 		Enter(s, Rooms.FirstOrDefault(x => x.Code == Get<string>(h, "RoomCode")), Get<bool>(h, "Observer"));
 	}
 
@@ -240,7 +256,7 @@ static partial class Server
 
 	static void UserListRequest(Session s, OperationRequest r)
 	{
-		if (s.Room != null) Send(new[] { s }, PhotonEvent.EV_USER_LIST, UserList(s.Room, Arg<string>(r, Req.PositionKey)));
+		if (s.Room != null) Send(new[] { s }, PhotonEvent.EV_USER_LIST, UserList(s.Room, Arg<string>(r, N.UserListCallPosition)));
 	}
 
 	static void ObserverListRequest(Session s, OperationRequest r)
@@ -259,7 +275,7 @@ static partial class Server
 	{
 		if (s.Room == null) return;
 		// the waiting room shows "[code]title" and sends that label back: keep only the title
-		s.Room.Title = Regex.Replace(Arg<string>(r, Req.TitleKey) ?? "", @"^(\[[^\]]*\])+", "");
+		s.Room.Title = Regex.Replace(Arg<string>(r, N.RoomTitleChangeValue) ?? "", @"^(\[[^\]]*\])+", "");
 		Send(s.Room.Members, PhotonEvent.EV_ROOM_TITLE_CHANGE, new Dictionary<byte, object> { [N.RoomTitleChangeValue] = s.Room.Title });
 	}
 
@@ -295,8 +311,8 @@ static partial class Server
 	/// <summary>Each invited user's session gets the invitation; the sender gets nothing back.</summary>
 	static void InvitationUser(Session s, OperationRequest r)
 	{
-		var room = Arg<Hashtable>(r, Req.DataKey);
-		var users = Arg<Dictionary<int, Hashtable>>(r, Req.UsersKey) ?? new Dictionary<int, Hashtable>();
+		var room = Arg<Hashtable>(r, N.InvitationDataCode);
+		var users = Arg<Dictionary<int, Hashtable>>(r, N.UserListData) ?? new Dictionary<int, Hashtable>();
 		foreach (var u in users.Values)
 		{
 			var to = Sessions.FirstOrDefault(o => o.ID != null && o.ID == Get<string>(u, "UserID"));
