@@ -45,7 +45,8 @@ static partial class Server
 		if (!Handlers.TryGetValue(r.OperationCode, out var h)) { Console.WriteLine($"{s} sent unknown op {r.OperationCode}"); return; }
 		Console.WriteLine($"{s} -> {OpNames[r.OperationCode]}");
 		if (s.ID == null && r.OperationCode != PhotonOP.OP_ZERO) return;
-		h(s, r);
+		try { h(s, r); }
+		catch (Exception e) { Console.WriteLine($"   {s}: {e}"); }
 	}
 
 	static readonly Dictionary<byte, Action<Session, OperationRequest>> Handlers = new Dictionary<byte, Action<Session, OperationRequest>>
