@@ -21,7 +21,7 @@ public class Host
 	public static readonly string[][] Scenes =
 	{
 		new[] { "Intro", ObjectNames.m_DataManager + ": GameManager APICallManager AndroidManager DataDownloadManager",
-			ObjectNames.m_SoundManager + ": SoundManager", ObjectNames.m_PhotonNetwork + ": GamePhoton InvitationReceiverManager",
+			ObjectNames.m_DataManager + "/" + ObjectNames.m_SoundManager + ": SoundManager", ObjectNames.m_PhotonNetwork + ": GamePhoton InvitationReceiverManager",
 			"UI Root", ObjectNames.m_IntroObj + ": IntroManager" },
 		new[] { LevelNames.m_Main, "UI Root", ObjectNames.m_MainPageObj + ": MainManager", "UI Root/PopupSettings: PopupSettingsManager" },
 		new[] { LevelNames.m_MyPage, "UI Root", "MyPageObj: MyPageManager" },
@@ -97,6 +97,8 @@ public class Host
 		var words = Words(command);
 		if (words.Count == 0)
 			return;
+		if (words[0] == "send" || words[0] == "type")
+			words = Words(command, words[0] == "send" ? 4 : 3);
 		Console.WriteLine("> " + command);
 		try
 		{
@@ -214,34 +216,33 @@ public class Host
 			Labels(go.transform.GetChild(i).gameObject, lines);
 	}
 
-	/// <summary>Words separated by spaces; double quotes group a word.</summary>
-	public static List<string> Words(string line)
+	/// <summary>
+	/// Words separated by spaces; double quotes group a word. With a count, the last word is the rest of
+	/// the line as it stands (JSON for `send`), without its enclosing quotes.
+	/// </summary>
+	public static List<string> Words(string line, int count = int.MaxValue)
 	{
 		var words = new List<string>();
-		var word = new System.Text.StringBuilder();
-		bool quoted = false, any = false;
-		foreach (char c in line.Trim())
+		line = line.Trim();
+		int i = 0;
+		while (i < line.Length && words.Count < count - 1)
 		{
-			if (c == '"')
-			{
-				quoted = !quoted;
-				any = true;
-			}
-			else if (c == ' ' && !quoted)
-			{
-				if (any)
-					words.Add(word.ToString());
-				word.Clear();
-				any = false;
-			}
-			else
-			{
-				word.Append(c);
-				any = true;
-			}
-		}
-		if (any)
+			var word = new System.Text.StringBuilder();
+			bool quoted = false;
+			for (; i < line.Length && (quoted || line[i] != ' '); i++)
+				if (line[i] == '"')
+					quoted = !quoted;
+				else
+					word.Append(line[i]);
 			words.Add(word.ToString());
+			while (i < line.Length && line[i] == ' ')
+				i++;
+		}
+		if (i < line.Length)
+		{
+			string rest = line.Substring(i);
+			words.Add(rest.Length > 1 && rest[0] == '"' && rest[rest.Length - 1] == '"' ? rest.Substring(1, rest.Length - 2) : rest);
+		}
 		return words;
 	}
 

@@ -562,10 +562,15 @@ namespace UnityEngine
 				}
 		}
 
+		/// <summary>
+		/// Placeholders go under a blank object named after the owner's class (owner/Class/field), so that
+		/// their parent, too, is unwritten content (a list's scroll view, say).
+		/// </summary>
 		static object Wire(Component owner, Type type, string name, bool fresh)
 		{
+			var parent = owner.transform.Child(owner.GetType().Name, false) ?? Placeholder(owner.GetType().Name, owner.transform).transform;
 			if (type == typeof(GameObject))
-				return Placeholder(name, owner.transform);
+				return Placeholder(name, parent);
 			if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
 				return null;
 			if (!fresh && typeof(MonoBehaviour).IsAssignableFrom(type) && type.Assembly != typeof(Engine).Assembly)
@@ -573,7 +578,7 @@ namespace UnityEngine
 					foreach (var c in go.m_Components)
 						if (type.IsInstanceOfType(c) && !c.m_Destroyed)
 							return c;
-			return Placeholder(name, owner.transform).AddComponent(type);
+			return Placeholder(name, parent).AddComponent(type);
 		}
 		#endregion
 	}
