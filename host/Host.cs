@@ -81,9 +81,14 @@ public class Host
 	}
 	#endregion
 
-	/// <summary>Builds the first scene (after this, frames run by Run or by the caller).</summary>
+	/// <summary>
+	/// Builds the first scene (after this, frames run by Run or by the caller). A second start in the same
+	/// process begins afresh: every object goes, and so does the game's cache of found objects.
+	/// </summary>
 	public void Start()
 	{
+		Engine.Reset();
+		((System.Collections.IDictionary)typeof(QuameNex.ObjectUtility).GetField("dicObject", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		Engine.SceneIndex = name => Array.FindIndex(Scenes, s => s[0] == name);
 		Engine.BuildScene = Build;
 		Engine.ArrayLength = f => ArrayLengths.TryGetValue(f.DeclaringType.Name + "." + f.Name, out int n) ? n : 0;
@@ -193,7 +198,10 @@ public class Host
 		return false;
 	}
 
-	/// <summary>The screen as text: each active label "path = text", then the GUI labels.</summary>
+	/// <summary>
+	/// The screen as text: each active label "path = text" (an instantiated prefab showing no label, such as
+	/// a popup whose text the prefab holds, by its path alone), then the GUI labels.
+	/// </summary>
 	public List<string> Screen()
 	{
 		var lines = new List<string>();
@@ -209,11 +217,14 @@ public class Host
 	{
 		if (!go.activeSelf)
 			return;
+		int count = lines.Count;
 		var label = Engine.Peek<UILabel>(go);
 		if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
 			lines.Add(Engine.PathOf(go) + " = " + label.text);
 		for (int i = 0; i < go.transform.childCount; i++)
 			Labels(go.transform.GetChild(i).gameObject, lines);
+		if (lines.Count == count && go.name.EndsWith("(Clone)"))
+			lines.Add(Engine.PathOf(go));
 	}
 
 	/// <summary>

@@ -43,6 +43,26 @@ namespace UnityEngine
 		public static IReadOnlyList<string> GuiLabels { get; private set; } = new List<string>();
 		public static IEnumerable<GameObject> Objects => s_Objects.ToArray();
 
+		/// <summary>Destroys every object (DontDestroyOnLoad ones too) and clears the loop's state, for a fresh start in the same process.</summary>
+		public static void Reset()
+		{
+			foreach (var go in s_Objects.ToArray())
+				if (go.transform.m_Parent == null)
+					DestroyNow(go);
+			s_Objects.Clear();
+			s_ToDestroy.Clear();
+			s_Coroutines.Clear();
+			s_Built.Clear();
+			s_Building = false;
+			s_PendingLevel = null;
+			QuitRequested = false;
+			LoadedLevelName = "";
+			Input.s_Held.Clear();
+			Input.s_Down.Clear();
+			Time.timeScale = 1f;
+			GuiLabels = new List<string>();
+		}
+
 		/// <summary>Objects made from here until EndBuild are a scene being loaded: fields are wired, then Awake/OnEnable run.</summary>
 		public static void BeginBuild() => s_Building = true;
 
