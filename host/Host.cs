@@ -126,7 +126,12 @@ public class Host
 					else
 						input.GetComponent<UIInput>().value = words[2];
 					break;
-				case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); break;
+				case "key":
+					if (Need(words, 2) && Enum.TryParse(words[1], out KeyCode key))
+						Engine.PressKey(key);
+					else
+						Console.WriteLine("[host] keys: " + string.Join(", ", Enum.GetNames(typeof(KeyCode))));
+					break;
 				case "wait": Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); return;
 				case "screen": foreach (var line in Screen()) Console.WriteLine(line); break;
 				case "quit": Application.Quit(); return;
