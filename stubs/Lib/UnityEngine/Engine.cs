@@ -570,25 +570,37 @@ namespace UnityEngine
 					{
 						int length = ArrayLength?.Invoke(f) ?? 0;
 						var array = Array.CreateInstance(ft.GetElementType(), length);
+						Transform group = null;
 						for (int i = 0; i < length && !ft.GetElementType().IsValueType; i++)
-							array.SetValue(ft.GetElementType() == typeof(string) ? "" : Wire(c, ft.GetElementType(), f.Name + "[" + i + "]", true), i);
+							if (ft.GetElementType() == typeof(string))
+								array.SetValue("", i);
+							else
+							{
+								group = group ?? Placeholder(f.Name, Container(c)).transform;
+								array.SetValue(Wire(c, ft.GetElementType(), i.ToString(), group), i);
+							}
 						value = array;
 					}
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
 						value = value ?? Activator.CreateInstance(ft);
 					else if (value == null)
-						value = Wire(c, ft, f.Name, false);
+						value = Wire(c, ft, f.Name, null);
 					f.SetValue(c, value);
 				}
 		}
 
 		/// <summary>
 		/// Placeholders go under a blank object named after the owner's class (owner/Class/field), so that
-		/// their parent, too, is unwritten content (a list's scroll view, say).
+		/// their parent, too, is unwritten content (a list's scroll view, say); array elements under a blank
+		/// object of the field, named by index (owner/Class/field/0), as the game parses some of those names.
 		/// </summary>
-		static object Wire(Component owner, Type type, string name, bool fresh)
+		static Transform Container(Component owner) =>
+			owner.transform.Child(owner.GetType().Name, false) ?? Placeholder(owner.GetType().Name, owner.transform).transform;
+
+		static object Wire(Component owner, Type type, string name, Transform group)
 		{
-			var parent = owner.transform.Child(owner.GetType().Name, false) ?? Placeholder(owner.GetType().Name, owner.transform).transform;
+			bool fresh = group != null;
+			var parent = group ?? Container(owner);
 			if (type == typeof(GameObject))
 				return Placeholder(name, parent);
 			if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
