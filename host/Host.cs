@@ -172,7 +172,7 @@ public class Host
 			Console.WriteLine("[host] no active object " + words[1]);
 			return;
 		}
-		var button = Engine.Peek<UIButton>(go);
+		var button = go.GetComponent<UIButton>();   // a blank (placeholder) button gets one
 		var enabled = typeof(UIButton).GetProperty("isEnabled")?.GetGetMethod();
 		if (button != null && enabled != null && !(bool)enabled.Invoke(button, null))
 		{
@@ -204,7 +204,7 @@ public class Host
 	}
 
 	/// <summary>
-	/// The screen as text: each active label "path = text" (an instantiated prefab showing no label, such as
+	/// The screen as text: each active label "path = text" (line breaks as \n; an instantiated prefab showing no label, such as
 	/// a popup whose text the prefab holds, by its path alone), then the GUI labels.
 	/// </summary>
 	public List<string> Screen()
@@ -225,7 +225,7 @@ public class Host
 		int count = lines.Count;
 		var label = Engine.Peek<UILabel>(go);
 		if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
-			lines.Add(Engine.PathOf(go) + " = " + label.text);
+			lines.Add(Engine.PathOf(go) + " = " + label.text.Replace("\n", "\\n"));
 		for (int i = 0; i < go.transform.childCount; i++)
 			Labels(go.transform.GetChild(i).gameObject, lines);
 		if (lines.Count == count && go.name.EndsWith("(Clone)"))
