@@ -134,7 +134,7 @@ public class Host
 					break;
 				case "wait": Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); return;
 				case "screen": foreach (var line in Screen()) Console.WriteLine(line); break;
-				case "quit": Application.Quit(); return;
+				case "quit": Application.Quit(); break;
 				default: Console.WriteLine("[host] commands: click, send, type, key, wait, screen, quit"); break;
 			}
 		}

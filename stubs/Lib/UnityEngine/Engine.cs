@@ -23,7 +23,7 @@ namespace UnityEngine
 		static float s_FixedTime;
 		static readonly Dictionary<(Type, string, bool), MethodInfo> s_Methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		static List<string> s_Gui = new List<string>();
-		static bool s_ReleaseKeys;
+		static bool s_ReleaseKeys, s_QuitSent;
 
 		/// <summary>Fixed time step of FixedUpdate, as Unity's default.</summary>
 		public const float FixedStep = 0.02f;
@@ -55,7 +55,7 @@ namespace UnityEngine
 			s_Built.Clear();
 			s_Building = false;
 			s_PendingLevel = null;
-			QuitRequested = false;
+			QuitRequested = s_QuitSent = false;
 			LoadedLevelName = "";
 			Input.s_Held.Clear();
 			Input.s_Down.Clear();
@@ -154,7 +154,7 @@ namespace UnityEngine
 			} while (!QuitRequested && s_Clock.Elapsed.TotalSeconds < end);
 		}
 
-		/// <summary>One frame: FixedUpdate steps, Start, Update, coroutines, LateUpdate, OnGUI, then the end-of-frame destroys and level load.</summary>
+		/// <summary>One frame: FixedUpdate steps, Start, Update, coroutines, LateUpdate, OnGUI, then the end-of-frame destroys, OnApplicationQuit after a Quit, and the level load.</summary>
 		public static void Frame()
 		{
 			double now = s_Clock.Elapsed.TotalSeconds;
@@ -198,7 +198,13 @@ namespace UnityEngine
 			s_ToDestroy.Clear();
 			foreach (var o in dead)
 				DestroyNow(o);
-			if (s_PendingLevel != null)
+			if (QuitRequested && !s_QuitSent)
+			{
+				s_QuitSent = true;
+				foreach (var mb in Live())
+					Call(mb, "OnApplicationQuit");
+			}
+			if (s_PendingLevel != null && !QuitRequested)
 			{
 				string level = s_PendingLevel;
 				s_PendingLevel = null;
