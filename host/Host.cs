@@ -148,13 +148,19 @@ public class Host
 	/// <summary>
 	/// A tap: NGUI's OnClick to the object's components; with an object and a method, also the button's
 	/// unwritten inspector wiring, called with UIButton.current (and UIToggle.current) set to it. A missing
-	/// button of that wiring is made blank under the nearest active object of its path.
+	/// button of that wiring is made blank under the nearest active object of its path; an inactive or
+	/// disabled one takes no tap.
 	/// </summary>
 	void Click(List<string> words)
 	{
 		if (!Need(words, 2))
 			return;
 		var go = GameObject.Find(words[1]);
+		if (go == null && Engine.Objects.Any(o => Engine.PathOf(o) == words[1]))
+		{
+			Console.WriteLine("[host] inactive: " + words[1]);
+			return;
+		}
 		if (go == null && words.Count > 3)
 		{
 			string[] parts = words[1].Split('/');
@@ -173,8 +179,7 @@ public class Host
 			return;
 		}
 		var button = go.GetComponent<UIButton>();   // a blank (placeholder) button gets one
-		var enabled = typeof(UIButton).GetProperty("isEnabled")?.GetGetMethod();
-		if (button != null && enabled != null && !(bool)enabled.Invoke(button, null))
+		if (button != null && !button.isEnabled)
 		{
 			Console.WriteLine("[host] button disabled: " + words[1]);
 			return;
