@@ -1,0 +1,128 @@
+// Test harness: runs the game as the README's start does, each part its own process: the web stand-in,
+// the game server stand-in (127.0.0.1:5055, where the web data's connect-server answer points) and game
+// hosts fed with typed commands.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+public sealed class Proc : IDisposable
+{
+	public static readonly string Root = FindRoot();
+	static readonly string Config = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar)).Parent.Name;
+	readonly Process mProcess;
+	readonly List<string> mLines = new List<string>();
+	int mMark;
+
+	public Proc(string project, string assembly, string args, Dictionary<string, string> env = null)
+	{
+		var info = new ProcessStartInfo("dotnet", $"\"{Path.Combine(Root, project, "bin", Config, "net10.0", assembly + ".dll")}\" {args}")
+		{ RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
+		info.Environment.Remove("http_proxy");
+		foreach (var pair in env ?? new Dictionary<string, string>())
+			info.Environment[pair.Key] = pair.Value;
+		mProcess = Process.Start(info);
+		DataReceivedEventHandler add = (s, e) => { if (e.Data != null) lock (mLines) mLines.Add(e.Data); };
+		mProcess.OutputDataReceived += add;
+		mProcess.ErrorDataReceived += add;
+		mProcess.BeginOutputReadLine();
+		mProcess.BeginErrorReadLine();
+	}
+
+	static string FindRoot()
+	{
+		var dir = new DirectoryInfo(AppContext.BaseDirectory);
+		while (!File.Exists(Path.Combine(dir.FullName, "WordQuiz.slnx")))
+			dir = dir.Parent;
+		return dir.FullName;
+	}
+
+	/// <summary>Sends one command line to the process's standard input.</summary>
+	public void Do(string command) => mProcess.StandardInput.WriteLine(command);
+
+	/// <summary>Waits for an output line (after the last one found) that holds the text; returns it.</summary>
+	public string Expect(string text, int seconds = 20)
+	{
+		var clock = Stopwatch.StartNew();
+		while (true)
+		{
+			lock (mLines)
+				for (int i = mMark; i < mLines.Count; i++)
+					if (mLines[i].Contains(text))
+					{
+						mMark = i + 1;
+						return mLines[i];
+					}
+			if (clock.Elapsed.TotalSeconds > seconds || mProcess.HasExited)
+				Assert.Fail($"no line with \"{text}\" in {Path.GetFileName(mProcess.StartInfo.Arguments)}; last lines:\n" + string.Join("\n", Tail(40)));
+			Thread.Sleep(20);
+		}
+	}
+
+	/// <summary>Whether any output line so far holds the text.</summary>
+	public bool Saw(string text)
+	{
+		lock (mLines)
+			return mLines.Any(l => l.Contains(text));
+	}
+
+	/// <summary>The output lines since the last one found.</summary>
+	public List<string> Tail(int count = int.MaxValue)
+	{
+		lock (mLines)
+			return mLines.Skip(Math.Max(mMark, mLines.Count - count)).ToList();
+	}
+
+	public void Dispose()
+	{
+		if (!mProcess.HasExited)
+		{
+			try { Do("quit"); } catch (IOException) { }
+			if (!mProcess.WaitForExit(3000))
+				mProcess.Kill(true);
+		}
+		mProcess.Dispose();
+	}
+}
+
+/// <summary>The web stand-in and the game server stand-in, with their default data, for one test.</summary>
+public sealed class Stands : IDisposable
+{
+	public readonly Proc Web, Server;
+	public readonly int WebPort = FreePort();
+
+	public Stands(params string[] webArgs)
+	{
+		Web = new Proc("stubs/WebServer", "WebServer", $"--port {WebPort} " + string.Join(" ", webArgs));
+		Server = new Proc("stubs/GameServer", "GameServer", "5055");
+		Web.Expect(WebPort.ToString());
+		Server.Expect("Game server on");
+	}
+
+	static int FreePort()
+	{
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		return port;
+	}
+
+	/// <summary>A game host started as the README's start does, with its own PlayerPrefs file.</summary>
+	public Proc Host(string prefs = null) => new Proc("host", "Host", "", new Dictionary<string, string>
+	{
+		["http_proxy"] = "http://127.0.0.1:" + WebPort,
+		["UNITY_PLAYERPREFS"] = prefs ?? Path.Combine(Path.GetTempPath(), "wq-prefs-" + Guid.NewGuid() + ".json"),
+	});
+
+	public void Dispose()
+	{
+		Web.Dispose();
+		Server.Dispose();
+	}
+}
