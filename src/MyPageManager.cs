@@ -318,7 +318,7 @@ public class MyPageManager : MonoBehaviour
 				GameObject t_obj = NGUITools.AddChild( uiGridListVoucher.gameObject, prefabListVoucherItem[i%2] );
 				t_obj.name = i.ToString("00000000");
 
-				t_obj.transform.FindChild("Label_date").GetComponent<UILabel>().text = ParseDateTime(i_data[i].strdDt , "yyyy-MM-dd hh:mm");
+				t_obj.transform.FindChild("Label_date").GetComponent<UILabel>().text = ParseDateTime(i_data[i].strdDt , "yyyy-MM-dd HH:mm");
 				t_obj.transform.FindChild("Label_voucher").GetComponent<UILabel>().text = i_data[i].obtainVoucher.ToString();
 				t_obj.transform.FindChild("Label_smart_befly").GetComponent<UILabel>().text = i_data[i].productNm;
 
@@ -336,14 +336,12 @@ public class MyPageManager : MonoBehaviour
 
 					if( 0 > DateTime.Compare( _nowDt, _dtA ) )
 					{
-						// Only hours, minutes and seconds are shown, so any whole days left are
-						// dropped from the countdown.
-						t_obj.transform.FindChild("Label_remaining_time").GetComponent<UILabel>().text = string.Format("{0:00}:{1:00}:{2:00}", ts.Hours, ts.Minutes, ts.Seconds);
+						t_obj.transform.FindChild("Label_remaining_time").GetComponent<UILabel>().text = string.Format("{0:00}:{1:00}:{2:00}", (int)ts.TotalHours, ts.Minutes, ts.Seconds);
 						t_obj.transform.FindChild("Label_refund").GetComponent<UILabel>().text = i_data[i].changeObtainPointS.ToString();
 					}
 					else if( 0 > DateTime.Compare( _nowDt, _dtB ) )
 					{
-						t_obj.transform.FindChild("Label_remaining_time").GetComponent<UILabel>().text = string.Format("{0:00}:{1:00}:{2:00}", tr.Hours, tr.Minutes, tr.Seconds);
+						t_obj.transform.FindChild("Label_remaining_time").GetComponent<UILabel>().text = string.Format("{0:00}:{1:00}:{2:00}", (int)tr.TotalHours, tr.Minutes, tr.Seconds);
 						t_obj.transform.FindChild("Label_refund").GetComponent<UILabel>().text = i_data[i].changeObtainPointP.ToString();
 					}
 					else
