@@ -18,6 +18,7 @@ public sealed class Proc : IDisposable
 	readonly Process mProcess;
 	readonly List<string> mLines = new List<string>();
 	int mMark;
+	bool mDisposed;
 
 	public Proc(string project, string assembly, string args, Dictionary<string, string> env = null)
 	{
@@ -80,6 +81,9 @@ public sealed class Proc : IDisposable
 
 	public void Dispose()
 	{
+		if (mDisposed)
+			return;
+		mDisposed = true;
 		if (!mProcess.HasExited)
 		{
 			try { Do("quit"); } catch (IOException) { }
