@@ -164,6 +164,11 @@ public class MainManager : MonoBehaviour
             }
             mSoundManager.BGSoundVolumUp();
         }
+        else
+        {
+            // The settings popup restarts this track when music is switched on.
+            SoundData.mPlayBGMStr = SoundData.mMainBGStr;
+        }
 
         mChapterSelectPopup.SetActive(false);
 
