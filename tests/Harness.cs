@@ -50,7 +50,7 @@ public sealed class Proc : IDisposable
 	public string Expect(string text, int seconds = 20)
 	{
 		var clock = Stopwatch.StartNew();
-		while (true)
+		for (bool exited = false; ; )
 		{
 			lock (mLines)
 				for (int i = mMark; i < mLines.Count; i++)
@@ -59,8 +59,13 @@ public sealed class Proc : IDisposable
 						mMark = i + 1;
 						return mLines[i];
 					}
-			if (clock.Elapsed.TotalSeconds > seconds || mProcess.HasExited)
+			if (clock.Elapsed.TotalSeconds > seconds || exited)
 				Assert.Fail($"no line with \"{text}\" in {Path.GetFileName(mProcess.StartInfo.Arguments)}; last lines:\n" + string.Join("\n", Tail(40)));
+			if (mProcess.HasExited)
+			{
+				mProcess.WaitForExit();   // its last lines are read: look once more
+				exited = true;
+			}
 			Thread.Sleep(20);
 		}
 	}

@@ -149,6 +149,7 @@ public class MainPageTests
 		using var game = LoggedIn(stands);
 		game.Do("click MainPageObj/MainManager/MyPage MainPageObj MoveMyPage");
 		stands.Web.Expect("rankTotal.do/strdRankCode=3");
+		game.Do("wait 1");
 		game.Do("click \"UI Root/Toggle_me\" MyPageObj OnChangeValueToggleRankingOrder");
 		stands.Web.Expect("forMe=Y");
 		foreach (var tab in new[] { "league_history", "voucher", "point", "my_info" })
