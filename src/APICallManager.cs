@@ -157,7 +157,8 @@ public class APICallManager : MonoBehaviour
 			i_callback (field);			
 		} catch (Exception ex) {
 			PrintLogError ("Error : " + ex.ToString ());
-			GameManager.instant.SendMessageProxy (gameObject.name, "DataErrorSet", apiDelegate.Method.Name);
+			// After RemoveAPIState (a failing callback) the callback names the call.
+			GameManager.instant.SendMessageProxy (gameObject.name, "DataErrorSet", (apiDelegate ?? i_callback).Method.Name);
 			field = default(T);
 		}
 	}
