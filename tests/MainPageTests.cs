@@ -246,14 +246,14 @@ public class MainPageTests
 	{
 		string bad = Path.Combine(Path.GetTempPath(), "wq-bad-" + Guid.NewGuid());
 		Directory.CreateDirectory(Path.Combine(bad, "api.example/api/league"));
-		File.WriteAllText(Path.Combine(bad, "api.example/api/league/checkEvent.do.json"), "not json");
+		File.WriteAllText(Path.Combine(bad, "api.example/api/league/checkEvent.do.json"), "null");   // no data: the callback fails
 		using (var stands = new Stands("--data", bad, "--data", Path.Combine(Proc.Root, "stubs/WebServer/data")))
 		using (var game = stands.Host())
 		{
 			game.Do(Login);
 			game.Expect("DataErrorSet");
 			game.Do("screen");
-			game.Expect("_DataErrorPrefabs(Clone)/Label_message = 올바른 Data를 받지 못했습니다.\\n잠시 후 다시 시작해주세요.\\nCode : RequestPointEventCheck");
+			game.Expect("_DataErrorPrefabs(Clone)/Label_message = 올바른 Data를 받지 못했습니다.\\n잠시 후 다시 시작해주세요.\\nCode : SetPointEventLabel");
 			game.Do("click \"UI Root/_DataErrorPrefabs(Clone)/Btns/Button_end\" DataManager NetworkErrorBtnEnd");
 			game.Expect("[app] quit");
 		}
