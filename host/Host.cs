@@ -15,7 +15,8 @@ public class Host
 	#region Scene table
 	/// <summary>
 	/// The scenes in build order (the index is the level number) and their objects:
-	/// "path: Component Component" ('/' nests under an object made before; a leading '-' makes it inactive).
+	/// "path: Component Component" ('/' nests under an object made before; a leading '-' makes it inactive;
+	/// "-owner/Class/field" names a wired field's placeholder that the scene holds inactive).
 	/// Components are named by type, from the game or the NGUI stand-in.
 	/// </summary>
 	public static readonly string[][] Scenes =
@@ -23,7 +24,8 @@ public class Host
 		new[] { "Intro", ObjectNames.m_DataManager + ": GameManager APICallManager AndroidManager DataDownloadManager",
 			ObjectNames.m_DataManager + "/" + ObjectNames.m_SoundManager + ": SoundManager", ObjectNames.m_PhotonNetwork + ": GamePhoton InvitationReceiverManager",
 			"UI Root", ObjectNames.m_IntroObj + ": IntroManager" },
-		new[] { LevelNames.m_Main, "UI Root", ObjectNames.m_MainPageObj + ": MainManager", "UI Root/PopupSettings: PopupSettingsManager" },
+		new[] { LevelNames.m_Main, "UI Root", ObjectNames.m_MainPageObj + ": MainManager", "UI Root/PopupSettings: PopupSettingsManager",
+			"-" + ObjectNames.m_MainPageObj + "/MainManager/goQuitPopup" },
 		new[] { LevelNames.m_MyPage, "UI Root", "MyPageObj: MyPageManager", "UI Root/UIToggle_ranking: UIToggle", "UI Root/UIToggle_league_history: UIToggle",
 			"UI Root/UIToggle_voucher: UIToggle", "UI Root/UIToggle_point: UIToggle", "UI Root/UIToggle_my_info: UIToggle", "UI Root/Toggle_me: UIToggle", "UI Root/Toggle_top: UIToggle" },
 		new[] { LevelNames.m_Help, "UI Root" },
@@ -61,11 +63,17 @@ public class Host
 
 	static void Build(string scene)
 	{
+		var wired = new List<string>();
 		foreach (var entry in Scenes.First(s => s[0] == scene).Skip(1))
 		{
 			string[] parts = entry.Split(':');
 			string path = parts[0].TrimStart('-');
 			int slash = path.LastIndexOf('/');
+			if (slash > 0 && !Engine.Objects.Any(o => Engine.PathOf(o) == path.Substring(0, slash)))
+			{
+				wired.Add(path);   // a wired field's placeholder: it exists once the fields are wired
+				continue;
+			}
 			var go = new GameObject(path.Substring(slash + 1));
 			if (slash > 0)
 				go.transform.parent = Engine.Objects.First(o => Engine.PathOf(o) == path.Substring(0, slash)).transform;
@@ -79,6 +87,9 @@ public class Host
 					go.AddComponent(type);
 			}
 		}
+		Engine.EndBuild();
+		foreach (var path in wired)
+			Engine.Objects.First(o => Engine.PathOf(o) == path).SetActive(false);
 	}
 	#endregion
 
