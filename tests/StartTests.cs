@@ -49,6 +49,8 @@ public class StartTests
 		foreach (var line in new[] { "mAppVersionLabel = v1.0.0", "UserName = Hong Gildong", "UserPoint = 1200.5", "UserTicket = 4",
 			"mRemainLabel = 남은 시간: ", "uiLabelPointEvent = * LOB 포인트 2배 타임입니다." })
 			game.Expect(line);
+		game.Do("click MainPageObj/MainManager/goQuitPopup");
+		game.Expect("[host] inactive: MainPageObj/MainManager/goQuitPopup");
 		game.Do("key Escape");
 		game.Do("click MainPageObj/MainManager/goQuitPopup/Button_ok MainPageObj OnButtonClickPopupQuitOK");
 		game.Expect("[app] quit");
