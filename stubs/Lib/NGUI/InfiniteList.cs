@@ -10,6 +10,8 @@ public class InfiniteListPopulator : MonoBehaviour
 	public GameObject itemPrefab;    // set by the scene: the row prefab, holding the subclass's row component
 	protected ArrayList dataList;
 	readonly List<GameObject> mItems = new List<GameObject>();
+	/// <summary>The row being made: a row component made for it while it is filled (a blank prefab's) takes this index.</summary>
+	internal static int sRowIndex;
 
 	public void InitTableView(ArrayList inDataList, List<int> inSectionsIndices, int inStartIndex)
 	{
@@ -18,18 +20,11 @@ public class InfiniteListPopulator : MonoBehaviour
 		dataList = inDataList;
 		for (int i = 0; i < dataList.Count; i++)
 		{
+			sRowIndex = i;
 			GameObject go = NGUITools.AddChild(gameObject, itemPrefab);
 			go.name = i.ToString();
 			mItems.Add(go);
-			InfiniteItemBehavior item = go.GetComponentInChildren<InfiniteItemBehavior>();
-			if (item == null)
-			{
-				// A blank prefab gets its row component from the subclass's own GetComponent: fill it once
-				// to make it, then again below with its index set.
-				PopulateListItemWithIndex(go.transform, i);
-				item = go.GetComponentInChildren<InfiniteItemBehavior>();
-			}
-			item.itemDataIndex = i;
+			go.GetComponentInChildren<InfiniteItemBehavior>().itemDataIndex = i;
 			PopulateListItemWithIndex(go.transform, i);
 		}
 	}
@@ -39,7 +34,7 @@ public class InfiniteListPopulator : MonoBehaviour
 
 public class InfiniteItemBehavior : MonoBehaviour
 {
-	public int itemDataIndex;
+	public int itemDataIndex = InfiniteListPopulator.sRowIndex;
 	public UIPanel panel;
 
 	public virtual bool verifyVisibility() => NGUITools.GetActive(gameObject);
