@@ -179,6 +179,8 @@ public class Host
 			return;
 		}
 		var button = go.GetComponent<UIButton>();   // a blank (placeholder) button gets one
+		if (words.Count > 3)
+			go.GetComponent<UIToggle>();   // and a toggle, for wiring that reads UIToggle.current: the tap flips it
 		if (button != null && !button.isEnabled)
 		{
 			Console.WriteLine("[host] button disabled: " + words[1]);
