@@ -487,7 +487,7 @@ public class WBGameProcess : MonoBehaviour
                 this.mQuestionStep = QuestionStep.End;
                 break;
             case QuestionStep.End:
-
+                AnswerLimitTimer();
                 break;
         }
     }
