@@ -670,6 +670,7 @@ public class WBGameProcess : MonoBehaviour
             // no result row is written for this attempt.
             if (mReanswerCount > 0)
             {
+                mReanswerCount--;
                 mRoundStep = RoundStep.Play;
                 this.ReanswerPopupSet();
                 // The image is restored after 2 seconds. This runs even if the round has ended in
