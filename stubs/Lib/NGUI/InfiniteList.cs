@@ -21,14 +21,10 @@ public class InfiniteListPopulator : MonoBehaviour
 			GameObject go = NGUITools.AddChild(gameObject, itemPrefab);
 			go.name = i.ToString();
 			mItems.Add(go);
+			// A blank prefab gets its row component from the subclass's own GetComponent (a lookup first would
+			// add a bare InfiniteItemBehavior): fill it once to make it, then again with its index set.
+			PopulateListItemWithIndex(go.transform, i);
 			InfiniteItemBehavior item = go.GetComponentInChildren<InfiniteItemBehavior>();
-			if (item == null)
-			{
-				// A blank prefab gets its row component from the subclass's own GetComponent: fill it once
-				// to make it, then again below with its index set.
-				PopulateListItemWithIndex(go.transform, i);
-				item = go.GetComponentInChildren<InfiniteItemBehavior>();
-			}
 			item.itemDataIndex = i;
 			PopulateListItemWithIndex(go.transform, i);
 		}
