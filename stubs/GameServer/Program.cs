@@ -94,7 +94,20 @@ static partial class Server
 	{
 		var h = Arg<Hashtable>(r, N.LogInOutUserData) ?? new Hashtable();
 		string id = Get<string>(h, N.LogInOutUserIDCode) ?? "";
-		if (Sessions.Any(o => o != s && o.ID == id)) { Reply(s, PhotonOP.OP_OVERLAP_USER_CONNECT); return; }
+		var other = Sessions.FirstOrDefault(o => o != s && o.ID == id);
+		if (other?.Room != null && other.Room.Playing)
+		{
+			// in a game elsewhere: this login is refused
+			Reply(s, PhotonOP.OP_ZERO, new Dictionary<byte, object> { [N.LogInOutUserState] = (int)UserState.InGame });
+			return;
+		}
+		if (other != null)
+		{
+			// logged in elsewhere: the earlier session is told so and drops out
+			Reply(other, PhotonOP.OP_OVERLAP_USER_CONNECT);
+			Leave(other);
+			other.ID = null;
+		}
 		s.ID = id;
 		s.IDNum = Get<string>(h, N.LogInOutUserIDNum) ?? "";
 		s.Name = Get<string>(h, N.LogInOutUserName) ?? "";
