@@ -31,7 +31,7 @@ public class Host
 		new[] { LevelNames.m_WB_GameResult, "UI Root", ObjectNames.m_GameResultObj + ": WBGameResultManager" },
 		new[] { LevelNames.m_LOB_StageSelect, "UI Root", ObjectNames.m_StageSelectObj + ": StageSelectManager" },
 		new[] { LevelNames.m_LOB_Lobby, "UI Root", ObjectNames.m_LobbyObj + ": LobbyManager", "-UI Root/RoomList: RoomListManager" },
-		new[] { LevelNames.m_LOB_WattingRoom, "UI Root", ObjectNames.m_WattingRoomObj + ": WattingRoomManager", "UI Root/InvitationSender: InvitationSenderManager" },
+		new[] { LevelNames.m_LOB_WattingRoom, "UI Root", ObjectNames.m_WattingRoomObj + ": WattingRoomManager InvitationSenderManager" },
 		new[] { LevelNames.m_LOB_GameLoding, "UI Root", ObjectNames.m_GameLodingObj + ": LOBGameLodingManager" },
 		new[] { LevelNames.m_LOB_GamePlay, "UI Root", ObjectNames.m_GamePlayObj + ": LOBGamePlayManager", "UI Root/Keyboard: KeyboardManager" },
 		new[] { LevelNames.m_LOB_GameResult, "UI Root", ObjectNames.m_GameResultObj + ": LOBGameResultManager" },
