@@ -326,16 +326,14 @@ public class LobbyManager : MonoBehaviour {
 	
 	public void AlertPopupTrue()
 	{
-		// The alert turns the back key on when shown and off when closed, the opposite of the
-		// other popups.
-		GameData.isUseBackKey = true;
+		GameData.isUseBackKey = false;
 		mAlertPopup.SetActive(true);
 	}
 	
 	public void AlertPopupFalse()
 	{
 		mAlertPopup.SetActive(false);
-		GameData.isUseBackKey = false;
+		GameData.isUseBackKey = true;
 	}
 	
 	public void QuickEntryBtnClick()
