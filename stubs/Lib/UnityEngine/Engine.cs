@@ -614,7 +614,7 @@ namespace UnityEngine
 			if (!fresh && typeof(MonoBehaviour).IsAssignableFrom(type) && type.Assembly != typeof(Engine).Assembly)
 				foreach (var go in s_Objects)
 					foreach (var c in go.m_Components)
-						if (type.IsInstanceOfType(c) && !c.m_Destroyed)
+						if (type.IsInstanceOfType(c) && !c.m_Destroyed && !go.m_Placeholder)   // not another field's placeholder
 							return c;
 			return Placeholder(name, parent).AddComponent(type);
 		}
