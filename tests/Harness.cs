@@ -1,5 +1,5 @@
 // Test harness: runs the game as the README's start does, each part its own process: the web stand-in,
-// the game server stand-in (127.0.0.1:5055, where the web data's connect-server answer points) and game
+// the game server stand-in (on a free port, where the test's connect-server answer points) and game
 // hosts fed with typed commands.
 using System;
 using System.Collections.Generic;
@@ -103,12 +103,18 @@ public sealed class Proc : IDisposable
 public sealed class Stands : IDisposable
 {
 	public readonly Proc Web, Server;
-	public readonly int WebPort = FreePort();
+	public readonly int WebPort = FreePort(), ServerPort = FreePort();
 
 	public Stands(params string[] webArgs)
 	{
-		Web = new Proc("stubs/WebServer", "WebServer", $"--port {WebPort} " + string.Join(" ", webArgs));
-		Server = new Proc("stubs/GameServer", "GameServer", "5055");
+		// The connect-server answers, tried first, point at this test's own game server port, so that runs side by side do not clash.
+		string connect = Path.Combine(Path.GetTempPath(), "wq-connect-" + ServerPort), shipped = Path.Combine(Proc.Root, "stubs/WebServer/data");
+		Directory.CreateDirectory(Path.Combine(connect, "api.example/api/connect"));
+		foreach (var name in new[] { "server.do.json", "channel.do.json" })
+			File.WriteAllText(Path.Combine(connect, "api.example/api/connect", name),
+				File.ReadAllText(Path.Combine(shipped, "api.example/api/connect", name)).Replace("5055", ServerPort.ToString()));
+		Web = new Proc("stubs/WebServer", "WebServer", $"--port {WebPort} --data \"{connect}\" " + (webArgs.Length > 0 ? string.Join(" ", webArgs) : $"--data \"{shipped}\""));
+		Server = new Proc("stubs/GameServer", "GameServer", ServerPort.ToString());
 		Web.Expect(WebPort.ToString());
 		Server.Expect("Game server on");
 	}
