@@ -120,7 +120,7 @@ public class LeagueLobbyTests
 	[Fact]
 	public void WaitingListsShowTheOtherLobbyUsersOfAllOrMySchoolOrMyCenterAndRefreshEvery30Seconds()
 	{
-		using var stands = new Stands(Members(("10002", "\"school\": \"Busan Elementary\""), ("10003", "")));
+		using var stands = new Stands(Members(("10002", "\"school\": \"Busan Elementary\""), ("10003", "\"school\": \"Busan Elementary\"")));
 		using var first = InLobby(stands, "10001");
 		using var second = InLobby(stands, "10002");
 		Assert.Contains("mWattingParentObj/WL0/ID&Name = H**********g", Screen(second));
