@@ -767,6 +767,7 @@ public class MainManager : MonoBehaviour
                 break;
             case "Toggle_Clear":
                 chapterSelectTitleString = titleStrings[1];
+                mChapterSelectTitle.text = chapterSelectTitleString;
                 ViewListFulfillmentBook();
                 break;
         }
