@@ -48,9 +48,10 @@ public class WordModeTests
 			game.Expect("mChapterSelectParent/000/Chapter = B102");
 			game.Expect("mChapterSelectParent/001/Chapter = E101");
 			game.Expect("mRemainCountLabel = 3");
-			game.Do("click \"UI Root/FulfillmentBtn\" MainPageObj OnClickButtonFulfillmentBook");
+			game.Do("click \"UI Root/Toggle_Clear\" MainPageObj OnChangeValueToggleChapterSelectView");
 			game.Do("screen");
 			game.Expect("mFulfillmentBookParent/0002/Content0/Label_WB = [444444]Word Buster[1f8400](closed)[-]");
+			game.Expect("mChapterSelectTitle = 수행 교재 이력");
 			Assert.False(game.Saw("mChapterSelectParent/002"));
 		}
 		foreach (var (member, warning, popup, method) in new[] { ("10003", "SBData Zero", "mWBBookListCountZeroPopup", "WBBookListCountZeroInvisible"),
