@@ -99,16 +99,26 @@ public sealed class Proc : IDisposable
 	}
 }
 
-/// <summary>The web stand-in and the game server stand-in, with their default data, for one test.</summary>
+/// <summary>
+/// The web stand-in (its default data, or the folders given) and the game server stand-in, for one test, each on
+/// a free port: the web's connect-server answers are served from a folder before the others that points them at
+/// this game server.
+/// </summary>
 public sealed class Stands : IDisposable
 {
 	public readonly Proc Web, Server;
-	public readonly int WebPort = FreePort();
+	public readonly int WebPort = FreePort(), ServerPort = FreePort();
 
 	public Stands(params string[] webArgs)
 	{
-		Web = new Proc("stubs/WebServer", "WebServer", $"--port {WebPort} " + string.Join(" ", webArgs));
-		Server = new Proc("stubs/GameServer", "GameServer", "5055");
+		string connect = "api.example/api/connect", first = Path.Combine(Path.GetTempPath(), "wq-web-" + Guid.NewGuid());
+		Directory.CreateDirectory(Path.Combine(first, connect));
+		foreach (string name in new[] { "server.do.json", "channel.do.json" })
+			File.WriteAllText(Path.Combine(first, connect, name), File.ReadAllText(Path.Combine(Proc.Root, "stubs/WebServer/data", connect, name)).Replace("\"5055\"", $"\"{ServerPort}\""));
+		if (webArgs.Length == 0)
+			webArgs = new[] { "--data", Path.Combine(Proc.Root, "stubs/WebServer/data") };
+		Web = new Proc("stubs/WebServer", "WebServer", $"--port {WebPort} --data {first} " + string.Join(" ", webArgs));
+		Server = new Proc("stubs/GameServer", "GameServer", ServerPort.ToString());
 		Web.Expect(WebPort.ToString());
 		Server.Expect("Game server on");
 	}
