@@ -15,7 +15,8 @@ public class Host
 	#region Scene table
 	/// <summary>
 	/// The scenes in build order (the index is the level number) and their objects:
-	/// "path: Component Component" ('/' nests under an object made before; a leading '-' makes it inactive).
+	/// "path: Component Component" ('/' nests under an object made before; a leading '-' makes it inactive;
+	/// "-owner/Class/field" names a wired field's placeholder that the scene holds inactive).
 	/// Components are named by type, from the game or the NGUI stand-in.
 	/// </summary>
 	public static readonly string[][] Scenes =
@@ -24,15 +25,15 @@ public class Host
 			ObjectNames.m_DataManager + "/" + ObjectNames.m_SoundManager + ": SoundManager", ObjectNames.m_PhotonNetwork + ": GamePhoton InvitationReceiverManager",
 			"UI Root", ObjectNames.m_IntroObj + ": IntroManager" },
 		new[] { LevelNames.m_Main, "UI Root", ObjectNames.m_MainPageObj + ": MainManager", "UI Root/PopupSettings: PopupSettingsManager",
-			"UI Root/Toggle_Play: UIToggle", "UI Root/Toggle_Clear: UIToggle" },
+			"-" + ObjectNames.m_MainPageObj + "/MainManager/goQuitPopup", "UI Root/Toggle_Play: UIToggle", "UI Root/Toggle_Clear: UIToggle" },
 		new[] { LevelNames.m_MyPage, "UI Root", "MyPageObj: MyPageManager" },
-		new[] { LevelNames.m_Help, "UI Root", "HelpObj: HelpManager" },
+		new[] { LevelNames.m_Help, "UI Root" },
 		new[] { LevelNames.m_WB_GameLoding, "UI Root", ObjectNames.m_GameLodingObj + ": WBGameLodingManager" },
 		new[] { LevelNames.m_WB_GamePlay, "UI Root", ObjectNames.m_GamePlayObj + ": WBGamePlayManager", "UI Root/Keyboard: KeyboardManager" },
 		new[] { LevelNames.m_WB_GameResult, "UI Root", ObjectNames.m_GameResultObj + ": WBGameResultManager" },
 		new[] { LevelNames.m_LOB_StageSelect, "UI Root", ObjectNames.m_StageSelectObj + ": StageSelectManager" },
 		new[] { LevelNames.m_LOB_Lobby, "UI Root", ObjectNames.m_LobbyObj + ": LobbyManager", "-UI Root/RoomList: RoomListManager" },
-		new[] { LevelNames.m_LOB_WattingRoom, "UI Root", ObjectNames.m_WattingRoomObj + ": WattingRoomManager", "UI Root/InvitationSender: InvitationSenderManager" },
+		new[] { LevelNames.m_LOB_WattingRoom, "UI Root", ObjectNames.m_WattingRoomObj + ": WattingRoomManager InvitationSenderManager" },
 		new[] { LevelNames.m_LOB_GameLoding, "UI Root", ObjectNames.m_GameLodingObj + ": LOBGameLodingManager" },
 		new[] { LevelNames.m_LOB_GamePlay, "UI Root", ObjectNames.m_GamePlayObj + ": LOBGamePlayManager", "UI Root/Keyboard: KeyboardManager" },
 		new[] { LevelNames.m_LOB_GameResult, "UI Root", ObjectNames.m_GameResultObj + ": LOBGameResultManager" },
@@ -61,11 +62,17 @@ public class Host
 
 	static void Build(string scene)
 	{
+		var wired = new List<string>();
 		foreach (var entry in Scenes.First(s => s[0] == scene).Skip(1))
 		{
 			string[] parts = entry.Split(':');
 			string path = parts[0].TrimStart('-');
 			int slash = path.LastIndexOf('/');
+			if (slash > 0 && !Engine.Objects.Any(o => Engine.PathOf(o) == path.Substring(0, slash)))
+			{
+				wired.Add(path);   // a wired field's placeholder: it exists once the fields are wired
+				continue;
+			}
 			var go = new GameObject(path.Substring(slash + 1));
 			if (slash > 0)
 				go.transform.parent = Engine.Objects.First(o => Engine.PathOf(o) == path.Substring(0, slash)).transform;
@@ -79,6 +86,9 @@ public class Host
 					go.AddComponent(type);
 			}
 		}
+		Engine.EndBuild();
+		foreach (var path in wired)
+			Engine.Objects.First(o => Engine.PathOf(o) == path).SetActive(false);
 	}
 	#endregion
 
@@ -180,6 +190,8 @@ public class Host
 			return;
 		}
 		var button = go.GetComponent<UIButton>();   // a blank (placeholder) button gets one
+		if (words.Count > 3)
+			go.GetComponent<UIToggle>();   // and a toggle, for wiring that reads UIToggle.current: the tap flips it
 		if (button != null && !button.isEnabled)
 		{
 			Console.WriteLine("[host] button disabled: " + words[1]);
