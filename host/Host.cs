@@ -25,7 +25,7 @@ public class Host
 			ObjectNames.m_DataManager + "/" + ObjectNames.m_SoundManager + ": SoundManager", ObjectNames.m_PhotonNetwork + ": GamePhoton InvitationReceiverManager",
 			"UI Root", ObjectNames.m_IntroObj + ": IntroManager" },
 		new[] { LevelNames.m_Main, "UI Root", ObjectNames.m_MainPageObj + ": MainManager", "UI Root/PopupSettings: PopupSettingsManager",
-			"-" + ObjectNames.m_MainPageObj + "/MainManager/goQuitPopup", "UI Root/Toggle_Play: UIToggle", "UI Root/Toggle_Clear: UIToggle" },
+			"-" + ObjectNames.m_MainPageObj + "/MainManager/goQuitPopup" },
 		new[] { LevelNames.m_MyPage, "UI Root", "MyPageObj: MyPageManager" },
 		new[] { LevelNames.m_Help, "UI Root" },
 		new[] { LevelNames.m_WB_GameLoding, "UI Root", ObjectNames.m_GameLodingObj + ": WBGameLodingManager" },

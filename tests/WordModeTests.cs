@@ -48,7 +48,7 @@ public class WordModeTests
 			game.Expect("mChapterSelectParent/000/Chapter = B102");
 			game.Expect("mChapterSelectParent/001/Chapter = E101");
 			game.Expect("mRemainCountLabel = 3");
-			game.Do("click \"UI Root/Toggle_Clear\" MainPageObj OnChangeValueToggleChapterSelectView");
+			game.Do("click MainPageObj/MainManager/mChapterSelectPopup/Toggle_Clear MainPageObj OnChangeValueToggleChapterSelectView");
 			game.Do("screen");
 			game.Expect("mFulfillmentBookParent/0002/Content0/Label_WB = [444444]Word Buster[1f8400](closed)[-]");
 			game.Expect("mChapterSelectTitle = 수행 교재 이력");
