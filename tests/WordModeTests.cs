@@ -27,13 +27,12 @@ public class WordModeTests
 
 	static string Key(char c) => Keys + "goLowerCaseKeyboard/" + c + "\" Keyboard OnClickAlphabetButton";
 
-	/// <summary>The word of the round, from the test overlay, once it has been played.</summary>
+	/// <summary>The word of the round, as it is played.</summary>
 	static string Word(Proc game)
 	{
-		game.Do("screen");
-		string word = game.Expect("[gui] Answer : ").Split(" : ")[1];
-		game.Expect("[sound] play " + word);
-		return word;
+		string line;
+		do line = game.Expect("[sound] play "); while (line.Contains(" eff_") || line.Contains(" voice_"));
+		return line.Substring(line.IndexOf(" play ") + 6);
 	}
 
 	[Fact]
