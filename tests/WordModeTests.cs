@@ -175,6 +175,7 @@ public class WordModeTests
 				Object.DestroyImmediate(go);
 			GameData.m_QuestionDic.Clear();
 			WBData.mRoundResultDic.Clear();
+			WBData.mCurrentRound = 0;
 		}
 	}
 
