@@ -70,13 +70,14 @@ public class MainPageTests
 		var now = DateTime.Now;
 		var wednesday = now.Date.AddDays(((int)DayOfWeek.Wednesday - (int)now.DayOfWeek + 7) % 7);
 		Environment.SetEnvironmentVariable("DOTNET_STARTUP_HOOKS", typeof(StartupHook).Assembly.Location);
-		Environment.SetEnvironmentVariable("WQ_NOW", wednesday.AddHours(20).AddSeconds(-6).ToString("yyyy-MM-dd HH:mm:ss"));
+		Environment.SetEnvironmentVariable("WQ_NOW", wednesday.AddHours(20).AddSeconds(-10).ToString("yyyy-MM-dd HH:mm:ss"));
 		try
 		{
 			using var game = LoggedIn(stands);
 			game.Do("screen");
 			game.Expect("UI Root/mClockPrefab(Clone)/Timer = 19:59:5");
 			stands.Web.Expect("prevRankTotal.do", 20);
+			game.Do("wait 1");
 			game.Do("screen");
 			game.Expect("RankingViewBG/MyRanking/Label_Rank = 2");
 			game.Do("click \"UI Root/mRankingViewPrefab(Clone)/RankingViewBG/OKBtn\" DataManager PrevRankingOkBtnClick");
@@ -279,13 +280,15 @@ public class MainPageTests
 		using var game = LoggedIn(stands);
 		game.Expect("OnOperationResponse : 0");
 		stands.Server.Dispose();
-		game.Do("wait 8");
-		game.Expect("PhotonStart", 15);
+		game.Expect("PhotonStart", 30);   // one reconnect
+		game.Expect("OnStatusChanged : Disconnect");
 		game.Do("screen");
-		game.Expect("UI Root/mNetworkPopup(Clone)", 15);
+		game.Expect("UI Root/mNetworkPopup(Clone)");
 		game.Do("click \"UI Root/mNetworkPopup(Clone)/Button_ok\"");
 		game.Expect("RankingViewSet");
-		game.Do("wait 1");
+		game.Expect("PhotonStart");
+		game.Expect("PhotonStart");
+		game.Expect("OnStatusChanged : Disconnect");
 		game.Do("click \"UI Root/mNetworkPopup(Clone)/Button_end\"");
 		game.Expect("[app] quit");
 	}
