@@ -108,6 +108,7 @@ public sealed class Stands : IDisposable
 {
 	public readonly Proc Web, Server;
 	public readonly int WebPort = FreePort(), ServerPort = FreePort();
+	public readonly string WebArgs;   // the web stand-in's command line, to start it again
 
 	public Stands(params string[] webArgs)
 	{
@@ -117,7 +118,8 @@ public sealed class Stands : IDisposable
 			File.WriteAllText(Path.Combine(first, connect, name), File.ReadAllText(Path.Combine(Proc.Root, "stubs/WebServer/data", connect, name)).Replace("\"5055\"", $"\"{ServerPort}\""));
 		if (webArgs.Length == 0)
 			webArgs = new[] { "--data", Path.Combine(Proc.Root, "stubs/WebServer/data") };
-		Web = new Proc("stubs/WebServer", "WebServer", $"--port {WebPort} --data {first} " + string.Join(" ", webArgs));
+		WebArgs = $"--port {WebPort} --data {first} " + string.Join(" ", webArgs);
+		Web = new Proc("stubs/WebServer", "WebServer", WebArgs);
 		Server = new Proc("stubs/GameServer", "GameServer", ServerPort.ToString());
 		Web.Expect(WebPort.ToString());
 		Server.Expect("Game server on");

@@ -266,7 +266,7 @@ public class MainPageTests
 			game.Expect("NetworkErrorSet");
 			game.Do("click \"UI Root/_NetworkErrorPrefabs(Clone)/Btns/Button_wifi\" DataManager NetworkErrorBtnWifi");
 			game.Expect("[android] currentActivity.openWifiSettings()");
-			using var web = new Proc("stubs/WebServer", "WebServer", "--port " + stands.WebPort);
+			using var web = new Proc("stubs/WebServer", "WebServer", stands.WebArgs);
 			web.Expect(stands.WebPort.ToString());
 			game.Do("click \"UI Root/_NetworkErrorPrefabs(Clone)/Btns/Button_ok\" DataManager NetworkErrorBtnOk");
 			game.Expect("RankingViewSet");
