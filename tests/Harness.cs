@@ -1,5 +1,5 @@
 // Test harness: runs the game as the README's start does, each part its own process: the web stand-in,
-// the game server stand-in (on a free port, where the test's connect-server answer points) and game
+// the game server stand-in (127.0.0.1:5055, where the web data's connect-server answer points) and game
 // hosts fed with typed commands.
 using System;
 using System.Collections.Generic;
@@ -99,21 +99,27 @@ public sealed class Proc : IDisposable
 	}
 }
 
-/// <summary>The web stand-in and the game server stand-in, with their default data, for one test.</summary>
+/// <summary>
+/// The web stand-in (its default data, or the folders given) and the game server stand-in, for one test, each on
+/// a free port: the web's connect-server answers are served from a folder before the others that points them at
+/// this game server.
+/// </summary>
 public sealed class Stands : IDisposable
 {
 	public readonly Proc Web, Server;
 	public readonly int WebPort = FreePort(), ServerPort = FreePort();
+	public readonly string WebArgs;   // the web stand-in's command line, to start it again
 
 	public Stands(params string[] webArgs)
 	{
-		// The connect-server answers, tried first, point at this test's own game server port, so that runs side by side do not clash.
-		string connect = Path.Combine(Path.GetTempPath(), "wq-connect-" + ServerPort), shipped = Path.Combine(Proc.Root, "stubs/WebServer/data");
-		Directory.CreateDirectory(Path.Combine(connect, "api.example/api/connect"));
-		foreach (var name in new[] { "server.do.json", "channel.do.json" })
-			File.WriteAllText(Path.Combine(connect, "api.example/api/connect", name),
-				File.ReadAllText(Path.Combine(shipped, "api.example/api/connect", name)).Replace("5055", ServerPort.ToString()));
-		Web = new Proc("stubs/WebServer", "WebServer", $"--port {WebPort} --data \"{connect}\" " + (webArgs.Length > 0 ? string.Join(" ", webArgs) : $"--data \"{shipped}\""));
+		string connect = "api.example/api/connect", first = Path.Combine(Path.GetTempPath(), "wq-web-" + Guid.NewGuid());
+		Directory.CreateDirectory(Path.Combine(first, connect));
+		foreach (string name in new[] { "server.do.json", "channel.do.json" })
+			File.WriteAllText(Path.Combine(first, connect, name), File.ReadAllText(Path.Combine(Proc.Root, "stubs/WebServer/data", connect, name)).Replace("\"5055\"", $"\"{ServerPort}\""));
+		if (webArgs.Length == 0)
+			webArgs = new[] { "--data", Path.Combine(Proc.Root, "stubs/WebServer/data") };
+		WebArgs = $"--port {WebPort} --data {first} " + string.Join(" ", webArgs);
+		Web = new Proc("stubs/WebServer", "WebServer", WebArgs);
 		Server = new Proc("stubs/GameServer", "GameServer", ServerPort.ToString());
 		Web.Expect(WebPort.ToString());
 		Server.Expect("Game server on");
