@@ -69,14 +69,14 @@ public class LeagueLobbyTests
 		return string.Join("\n", game.Tail());
 	}
 
-	/// <summary>Web data folder of the test's own members, tried before the shipped one.</summary>
+	/// <summary>Web data folder of the test's own members (member 10002's data with these fields changed), tried before the shipped one.</summary>
 	static string[] Members(params (string no, string data)[] members)
 	{
 		string folder = Path.Combine(Path.GetTempPath(), "wq-data-" + System.Guid.NewGuid()), dir = Path.Combine(folder, "api.example/api/common/memberInfo.do");
 		Directory.CreateDirectory(dir);
 		string shipped = File.ReadAllText(Path.Combine(Proc.Root, "stubs/WebServer/data/api.example/api/common/memberInfo.do/memberNo=10002.json"));
 		foreach (var (no, data) in members)
-			File.WriteAllText(Path.Combine(dir, "memberNo=" + no + ".json"), shipped.Replace("\"10002\"", "\"" + no + "\"").Replace("}", ", " + data + "}"));
+			File.WriteAllText(Path.Combine(dir, "memberNo=" + no + ".json"), shipped.Replace("\"10002\"", "\"" + no + "\"").Replace("}", (data.Length > 0 ? ", " : "") + data + "}"));
 		return new[] { "--data", folder, "--data", Path.Combine(Proc.Root, "stubs/WebServer/data") };
 	}
 
@@ -120,7 +120,7 @@ public class LeagueLobbyTests
 	[Fact]
 	public void WaitingListsShowTheOtherLobbyUsersOfAllOrMySchoolOrMyCenterAndRefreshEvery30Seconds()
 	{
-		using var stands = new Stands(Members(("10002", "\"school\": \"Busan Elementary\""), ("10003", "\"school\": \"Busan Elementary\"")));
+		using var stands = new Stands(Members(("10002", "\"school\": \"Busan Elementary\""), ("10003", "")));
 		using var first = InLobby(stands, "10001");
 		using var second = InLobby(stands, "10002");
 		Assert.Contains("mWattingParentObj/WL0/ID&Name = H**********g", Screen(second));
@@ -142,9 +142,9 @@ public class LeagueLobbyTests
 	}
 
 	[Fact]
-	public void RoomListShowsNoRoomsThenTheRoomsFilteredAndJoinsOne()
+	public void RoomListShowsNoRoomsThenTheRoomsFilteredAndJoinsOneOrFindsItFull()
 	{
-		using var stands = new Stands();
+		using var stands = new Stands(Members(("10003", "")));
 		using var host = InLobby(stands, "10001");
 		using var guest = InLobby(stands, "10002");
 		guest.Do(RoomList);
@@ -162,10 +162,16 @@ public class LeagueLobbyTests
 		guest.Do("click \"UI Root/RoomList/RoomListManager/uiToggleFilter/1\" \"UI Root/RoomList\" OnToggleButtonRound");
 		guest.Do("click \"UI Root/RoomList/Check\" \"UI Root/RoomList\" OnClickButtonCheck");
 		guest.Do("wait 1");
+		using var late = InLobby(stands, "10003");
+		late.Do(RoomList);
+		late.Do("wait 1");
+		Assert.Contains("uiGridRoomList/00000000/Label_Player = 1/2", Screen(late));
 		guest.Do("click \"UI Root/RoomList/RoomListManager/uiGridRoomList/00000000/Button_Join\"");
 		stands.Server.Expect("10002 <- OP_ROOM_ENTER");
 		guest.Do("wait 1");
 		Assert.Contains("mUserViewerObj/1/Player/UserName = Kim Minji", Screen(guest));
+		late.Do("click \"UI Root/RoomList/RoomListManager/uiGridRoomList/00000000/Button_Join\"");
+		late.Expect("MaxUser");   // the room-full popup
 	}
 
 	[Fact]
