@@ -18,6 +18,7 @@ public sealed class Proc : IDisposable
 	readonly Process mProcess;
 	readonly List<string> mLines = new List<string>();
 	int mMark;
+	bool mDisposed;
 
 	public Proc(string project, string assembly, string args, Dictionary<string, string> env = null)
 	{
@@ -49,7 +50,7 @@ public sealed class Proc : IDisposable
 	public string Expect(string text, int seconds = 20)
 	{
 		var clock = Stopwatch.StartNew();
-		while (true)
+		for (bool exited = false; ; )
 		{
 			lock (mLines)
 				for (int i = mMark; i < mLines.Count; i++)
@@ -58,8 +59,13 @@ public sealed class Proc : IDisposable
 						mMark = i + 1;
 						return mLines[i];
 					}
-			if (clock.Elapsed.TotalSeconds > seconds || mProcess.HasExited)
+			if (clock.Elapsed.TotalSeconds > seconds || exited)
 				Assert.Fail($"no line with \"{text}\" in {Path.GetFileName(mProcess.StartInfo.Arguments)}; last lines:\n" + string.Join("\n", Tail(40)));
+			if (mProcess.HasExited)
+			{
+				mProcess.WaitForExit();   // its last lines are read: look once more
+				exited = true;
+			}
 			Thread.Sleep(20);
 		}
 	}
@@ -80,6 +86,9 @@ public sealed class Proc : IDisposable
 
 	public void Dispose()
 	{
+		if (mDisposed)
+			return;
+		mDisposed = true;
 		if (!mProcess.HasExited)
 		{
 			try { Do("quit"); } catch (IOException) { }
@@ -90,16 +99,26 @@ public sealed class Proc : IDisposable
 	}
 }
 
-/// <summary>The web stand-in and the game server stand-in, with their default data, for one test.</summary>
+/// <summary>
+/// The web stand-in (its default data, or the folders given) and the game server stand-in, for one test, each on
+/// a free port: the web's connect-server answers are served from a folder before the others that points them at
+/// this game server.
+/// </summary>
 public sealed class Stands : IDisposable
 {
 	public readonly Proc Web, Server;
-	public readonly int WebPort = FreePort();
+	public readonly int WebPort = FreePort(), ServerPort = FreePort();
 
 	public Stands(params string[] webArgs)
 	{
-		Web = new Proc("stubs/WebServer", "WebServer", $"--port {WebPort} " + string.Join(" ", webArgs));
-		Server = new Proc("stubs/GameServer", "GameServer", "5055");
+		string connect = "api.example/api/connect", first = Path.Combine(Path.GetTempPath(), "wq-web-" + Guid.NewGuid());
+		Directory.CreateDirectory(Path.Combine(first, connect));
+		foreach (string name in new[] { "server.do.json", "channel.do.json" })
+			File.WriteAllText(Path.Combine(first, connect, name), File.ReadAllText(Path.Combine(Proc.Root, "stubs/WebServer/data", connect, name)).Replace("\"5055\"", $"\"{ServerPort}\""));
+		if (webArgs.Length == 0)
+			webArgs = new[] { "--data", Path.Combine(Proc.Root, "stubs/WebServer/data") };
+		Web = new Proc("stubs/WebServer", "WebServer", $"--port {WebPort} --data {first} " + string.Join(" ", webArgs));
+		Server = new Proc("stubs/GameServer", "GameServer", ServerPort.ToString());
 		Web.Expect(WebPort.ToString());
 		Server.Expect("Game server on");
 	}
