@@ -673,6 +673,7 @@ public class LOBGameProcess : MonoBehaviour
 	{
 		ContentAddProcess(mAddGameStr);
 		LOBData.mMyHint.mPass = false;
+		HintUseCheck();
 		mAddRoundWattingBool = true;
 		LOBData.mCurrentRound = LOBData.mMaxRound-1;
 	}

@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -175,6 +176,34 @@ public class LeagueGameTests
 			a.Do("click GameResultObj/LOBGamePrivateResultManager/LobbyBtn GameResultObj GoLobbyBtnClick");
 			a.Do("wait 2");
 			Screen(a, "LobbyObj/LobbyManager/mTicketCountLabel");
+		}
+	}
+
+	[Fact]
+	public void TieBreakRoundWithdrawsThePassHint()
+	{
+		UnityEngine.Engine.BeginBuild();
+		var objects = new[] { new GameObject(ObjectNames.m_SoundManager), new GameObject(ObjectNames.m_DataManager),
+			new GameObject(ObjectNames.m_PhotonNetwork), new GameObject(ObjectNames.m_GamePlayObj) };
+		objects[0].AddComponent<SoundManager>();
+		objects[1].AddComponent<GameManager>();
+		objects[2].AddComponent<GamePhoton>();
+		var play = objects[3].AddComponent<LOBGamePlayManager>();
+		UnityEngine.Engine.EndBuild();
+		try
+		{
+			GameManager.instant.LOBDataSet();
+			LOBData.mMaxRound = 5;
+			play.AddGameProcess();
+			Transform hints = play.mHintParentObj.transform;
+			Assert.False(hints.FindChild("Button_pass").GetComponent<UIButton>().isEnabled);
+			Assert.True(hints.FindChild("Button_unique").GetComponent<UIButton>().isEnabled);
+			Assert.Equal(4, LOBData.mCurrentRound);
+		}
+		finally
+		{
+			foreach (GameObject go in objects)
+				Object.DestroyImmediate(go);
 		}
 	}
 }
