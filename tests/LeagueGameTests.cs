@@ -130,7 +130,7 @@ public class LeagueGameTests
 	}
 
 	[Fact]
-	public void ResultShowsRoundsAndRewardsThenGoesBackToTheWaitingRoom()
+	public void TimeOverEndsTheGameThenTheResultGoesBackToTheWaitingRoomOrTheLobby()
 	{
 		using var stands = new Stands();
 		var (a, b) = Room(stands, 1);
@@ -139,8 +139,9 @@ public class LeagueGameTests
 			stands.Server.Expect("10002 -> OP_USER_LIST_REQUEST", 40);
 			string word = Word(a, b);
 			Type(a, word, true);
-			Type(b, "zz", true);
-			b.Do("send GamePlayObj ReanswerNoBtnClick");
+			// B lets the answer time run out
+			stands.Server.Expect("10002 <- OP_TIME_OVER", 45);
+			Screen(b, "mContentLabel = Time is up, the correct spelling is [FF0000]" + word);
 			stands.Server.Expect("10002 <- EV_GAME_RESULT", 15);
 			a.Do("wait 4");
 			Screen(a, "mResultParent/0/Label_result = Correct");
