@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using Engine = UnityEngine.Engine;
 using Xunit;
 
 /// <summary>
@@ -180,20 +181,27 @@ public class LeagueGameTests
 		}
 	}
 
-	[Fact]
-	public void TieBreakRoundWithdrawsThePassHint()
+	/// <summary>The play scene's manager in this process (no server): with the objects it finds, to destroy after.</summary>
+	static LOBGamePlayManager PlayScene(out GameObject[] objects)
 	{
-		UnityEngine.Engine.BeginBuild();
-		var objects = new[] { new GameObject(ObjectNames.m_SoundManager), new GameObject(ObjectNames.m_DataManager),
+		Engine.BeginBuild();
+		objects = new[] { new GameObject(ObjectNames.m_SoundManager), new GameObject(ObjectNames.m_DataManager),
 			new GameObject(ObjectNames.m_PhotonNetwork), new GameObject(ObjectNames.m_GamePlayObj) };
 		objects[0].AddComponent<SoundManager>();
 		objects[1].AddComponent<GameManager>();
 		objects[2].AddComponent<GamePhoton>();
 		var play = objects[3].AddComponent<LOBGamePlayManager>();
-		UnityEngine.Engine.EndBuild();
+		Engine.EndBuild();
+		GameManager.instant.LOBDataSet();
+		return play;
+	}
+
+	[Fact]
+	public void TieBreakRoundWithdrawsThePassHint()
+	{
+		var play = PlayScene(out var objects);
 		try
 		{
-			GameManager.instant.LOBDataSet();
 			LOBData.mMaxRound = 5;
 			play.AddGameProcess();
 			Transform hints = play.mHintParentObj.transform;
@@ -205,6 +213,28 @@ public class LeagueGameTests
 		{
 			foreach (GameObject go in objects)
 				Object.DestroyImmediate(go);
+		}
+	}
+
+	[Fact]
+	public void AHintThePlayerCannotAffordIsRefusedWithThePointPopup()
+	{
+		var play = PlayScene(out var objects);
+		try
+		{
+			GameData.mPlayerData = new PlayerData { m_Point = 2f };
+			LOBData.mGetPointFloat = 0.5f;
+			LOBData.mMyTurn = true;
+			play.mQuestionStep = QuestionStep.End;
+			play.UniqueBtnClick();   // costs 3: no HintUse goes out (there is no server here to send it to)
+			Assert.Equal("포인트가 부족합니다.\n(소모 포인트: 3)", play.mLowerPointLabel.text);
+		}
+		finally
+		{
+			foreach (GameObject go in objects)
+				Object.DestroyImmediate(go);
+			GameData.mPlayerData = new PlayerData();
+			LOBData.mMyTurn = false;
 		}
 	}
 }
