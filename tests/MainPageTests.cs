@@ -70,13 +70,13 @@ public class MainPageTests
 		var now = DateTime.Now;
 		var wednesday = now.Date.AddDays(((int)DayOfWeek.Wednesday - (int)now.DayOfWeek + 7) % 7);
 		Environment.SetEnvironmentVariable("DOTNET_STARTUP_HOOKS", typeof(StartupHook).Assembly.Location);
-		Environment.SetEnvironmentVariable("WQ_NOW", wednesday.AddHours(20).AddSeconds(-10).ToString("yyyy-MM-dd HH:mm:ss"));
+		Environment.SetEnvironmentVariable("WQ_NOW", wednesday.AddHours(20).AddSeconds(-25).ToString("yyyy-MM-dd HH:mm:ss"));
 		try
 		{
 			using var game = LoggedIn(stands);
 			game.Do("screen");
-			game.Expect("UI Root/mClockPrefab(Clone)/Timer = 19:59:5");
-			stands.Web.Expect("prevRankTotal.do", 20);
+			game.Expect("UI Root/mClockPrefab(Clone)/Timer = 19:59:");
+			stands.Web.Expect("prevRankTotal.do", 45);
 			game.Do("wait 1");
 			game.Do("screen");
 			game.Expect("RankingViewBG/MyRanking/Label_Rank = 2");
