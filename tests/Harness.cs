@@ -121,8 +121,16 @@ public sealed class Stands : IDisposable
 		WebArgs = $"--port {WebPort} --data {first} " + string.Join(" ", webArgs);
 		Web = new Proc("stubs/WebServer", "WebServer", WebArgs);
 		Server = new Proc("stubs/GameServer", "GameServer", ServerPort.ToString());
-		Web.Expect(WebPort.ToString());
-		Server.Expect("Game server on");
+		try
+		{
+			Web.Expect(WebPort.ToString());
+			Server.Expect("Game server on");
+		}
+		catch
+		{
+			Dispose();
+			throw;
+		}
 	}
 
 	static int FreePort()
