@@ -24,6 +24,7 @@ public class MainPageTests
 		using var game = LoggedIn(stands);
 		game.Do("click MainPageObj/MainManager/Tab_league MainPageObj LeagueTapClick");
 		stands.Web.Expect("rankTotal.do/strdRankCode=1");
+		game.Do("wait 1");
 		game.Do("screen");
 		game.Expect("mRankingParentObj/00000000/ID = Kim Chulsoo");
 		game.Expect("mRankingParentObj/00000000/Point = 990");

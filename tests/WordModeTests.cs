@@ -75,6 +75,7 @@ public class WordModeTests
 		stands.Web.Expect("wb/start.do?productNo=101&studyUnitCode=B102&memberNo=10001&productNm=Basic+1");
 		for (int i = 0; i < 5; i++)
 			stands.Web.Expect(".mp3 -> ");
+		game.Do("wait 1");
 		game.Do("screen");
 		game.Expect("mTotalRoundLabel = ROUND 1/5");
 		Assert.False(game.Saw("[error]") || game.Saw("[exception]"));
