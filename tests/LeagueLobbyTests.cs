@@ -21,7 +21,7 @@ public class LeagueLobbyTests
 	static string LogIn(string no) => "send DataManager ALoginCheck [{\"mCustomerNo\":\"" + no + "\",\"mCustomerName\":\"P\",\"mUserId\":\"u" + no + "\"}]";
 
 	/// <summary>A host logged in as the member: main page, league server connected.</summary>
-	static Proc Main(Stands stands, string no)
+	static Proc OnMainPage(Stands stands, string no)
 	{
 		var game = stands.Host();
 		game.Do(LogIn(no));
@@ -33,7 +33,7 @@ public class LeagueLobbyTests
 	/// <summary>A host in the lobby of its league.</summary>
 	static Proc InLobby(Stands stands, string no)
 	{
-		var game = Main(stands, no);
+		var game = OnMainPage(stands, no);
 		game.Do("click \"UI Root/League\" MainPageObj MoveLeagueOfWord");
 		game.Do("wait 1");
 		game.Do("click StageSelectObj/StageSelectManager/mStageObj/1 StageSelectObj StageBtnClick");
@@ -84,8 +84,8 @@ public class LeagueLobbyTests
 	public void ConnectTellsAnEarlierSessionOfADuplicateLoginAndReconnectsOnceAfterADrop()
 	{
 		using var stands = new Stands();
-		using var first = Main(stands, "10001");
-		using var second = Main(stands, "10001");
+		using var first = OnMainPage(stands, "10001");
+		using var second = OnMainPage(stands, "10001");
 		Assert.Contains("UI Root/prefabOverlapUserConnect(Clone)", Screen(first));
 		first.Do("click \"UI Root/prefabOverlapUserConnect(Clone)/Button_ok\"");
 		first.Expect("[app] quit");
@@ -99,7 +99,7 @@ public class LeagueLobbyTests
 	public void StageSelectOpensTheLobbyOfThePlayersLeagueOnlyAndQuitGoesBackToMain()
 	{
 		using var stands = new Stands();
-		using var game = Main(stands, "10001");
+		using var game = OnMainPage(stands, "10001");
 		game.Do("click \"UI Root/League\" MainPageObj MoveLeagueOfWord");
 		game.Do("wait 1");
 		game.Do("click StageSelectObj/StageSelectManager/mStageObj/0 StageSelectObj StageBtnClick");
