@@ -102,10 +102,11 @@ public sealed class Proc : IDisposable
 /// <summary>
 /// The web stand-in (its default data, or the folders given) and the game server stand-in, for one test, each on
 /// a free port: the web's connect-server answers are served from a folder before the others that points them at
-/// this game server.
+/// this game server. A stand-in whose port was taken before it bound it starts again on another.
 /// </summary>
 public sealed class Stands : IDisposable
 {
+	public const int EventRatio = 2;   // the shipped checkEvent.do answer's eventPointRatio, for the game server
 	public readonly Proc Web, Server;
 	public readonly int WebPort = FreePort(), ServerPort = FreePort();
 	public readonly string WebArgs;   // the web stand-in's command line, to start it again
@@ -114,22 +115,44 @@ public sealed class Stands : IDisposable
 	{
 		string connect = "api.example/api/connect", first = Path.Combine(Path.GetTempPath(), "wq-web-" + Guid.NewGuid());
 		Directory.CreateDirectory(Path.Combine(first, connect));
-		foreach (string name in new[] { "server.do.json", "channel.do.json" })
-			File.WriteAllText(Path.Combine(first, connect, name), File.ReadAllText(Path.Combine(Proc.Root, "stubs/WebServer/data", connect, name)).Replace("\"5055\"", $"\"{ServerPort}\""));
 		if (webArgs.Length == 0)
 			webArgs = new[] { "--data", Path.Combine(Proc.Root, "stubs/WebServer/data") };
-		WebArgs = $"--port {WebPort} --data {first} " + string.Join(" ", webArgs);
-		Web = new Proc("stubs/WebServer", "WebServer", WebArgs);
-		Server = new Proc("stubs/GameServer", "GameServer", ServerPort.ToString());
+		string data = $"--data {first} " + string.Join(" ", webArgs);
+		Func<int, Proc> web = port => new Proc("stubs/WebServer", "WebServer", $"--port {port} {data}"),
+			server = port => new Proc("stubs/GameServer", "GameServer", $"{port} {EventRatio}");
+		Web = web(WebPort);
+		Server = server(ServerPort);
 		try
 		{
-			Web.Expect(WebPort.ToString());
-			Server.Expect("Game server on");
+			// the web reads its answers at each request: they are written once the game server's port is known
+			Started(ref Server, "Game server on", server, ref ServerPort);
+			foreach (string name in new[] { "server.do.json", "channel.do.json" })
+				File.WriteAllText(Path.Combine(first, connect, name), File.ReadAllText(Path.Combine(Proc.Root, "stubs/WebServer/data", connect, name)).Replace("\"5055\"", $"\"{ServerPort}\""));
+			Started(ref Web, "web stand-in on", web, ref WebPort);
+			WebArgs = $"--port {WebPort} {data}";
 		}
 		catch
 		{
 			Dispose();
 			throw;
+		}
+	}
+
+	/// <summary>Waits until the stand-in is on; one that found its port in use starts again on a new one.</summary>
+	static void Started(ref Proc proc, string text, Func<int, Proc> start, ref int port)
+	{
+		while (true)
+		{
+			try
+			{
+				proc.Expect(text);
+				return;
+			}
+			catch (Xunit.Sdk.FailException) when (proc.Saw("Address already in use"))
+			{
+				proc.Dispose();
+				proc = start(port = FreePort());
+			}
 		}
 	}
 

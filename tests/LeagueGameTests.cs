@@ -148,8 +148,9 @@ public class LeagueGameTests
 			Screen(a, "mResultParent/0/Label_result = Correct");
 			a.Do("click GamePlayObj/LOBGamePlayManager/OkBtn GamePlayObj OkBtnClick");
 			a.Do("wait 2");
-			Screen(a, "Label_championship_prize");
-			a.Expect("mTotalPointsLabel = ");
+			// a point event of ratio 2: the rewards come multiplied (word 5, winner 7), the labels show the base
+			Screen(a, "Label_championship_prize = [FFFF00]7[FFFFFF] X 2[-]");
+			a.Expect("mTotalPointsLabel = 24");
 			a.Do("click GameResultObj/LOBGameResultManager/WaitingRoomBtn GameResultObj GoWattingRoomBtnClick");
 			a.Do("wait 2");
 			Screen(a, "WattingRoomObj/WattingRoomManager/mUserViewerObj/0/Player/UserName = Hong Gildong");

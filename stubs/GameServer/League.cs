@@ -275,13 +275,14 @@ static partial class Server
 	static void GameResult(Session s, OperationRequest r)
 	{
 		bool cleared = s.Room != null && s.Correct >= s.Room.Rounds, won = s.Rank == 1 && !s.Observer;
-		float winner = won ? WinnerPoint : 0, round = cleared ? AllRoundPoint : 0;
+		// during a point event the rewards hold the multiplier (the result screen divides its labels back)
+		float winner = won ? WinnerPoint * EventRatio : 0, round = cleared ? AllRoundPoint * EventRatio : 0, word = s.WordReward * EventRatio;
 		Reply(s, PhotonOP.OP_GAME_RESULT, new Dictionary<byte, object> { [N.GameResultData] = new Hashtable
 		{
 			["AllRoundClearPoint"] = AllRoundPoint, ["GameWinnerPoint"] = WinnerPoint, ["OneWordPassPoint"] = WordPoint, ["UseCost"] = 0f - s.UsedPoint,
 			["Round"] = s.Room?.Rounds ?? 0, ["LastRound"] = s.Correct, ["Rank"] = s.Rank, ["AliveUser"] = s.Alive, ["CorrectAnswerNum"] = s.Correct,
-			["ResultRank"] = s.Rank, ["ResultWordReward"] = s.WordReward, ["ResultWinnerReward"] = winner, ["ResultRoundReward"] = round,
-			["ResultUsePoint"] = s.UsedPoint, ["ResultTotalObtainPoint"] = s.GamePoint + winner + round,
+			["ResultRank"] = s.Rank, ["ResultWordReward"] = word, ["ResultWinnerReward"] = winner, ["ResultRoundReward"] = round,
+			["ResultUsePoint"] = s.UsedPoint, ["ResultTotalObtainPoint"] = word + s.UsedPoint + winner + round,
 		} });
 	}
 	#endregion

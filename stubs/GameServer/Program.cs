@@ -1,6 +1,6 @@
 // Stand-in for the league game server (the Photon server application): login, stage lobbies,
 // waiting lists, rooms and invitations, answered with the responses and events GamePhoton handles.
-// Usage: GameServer [port]   (default 5055, on 127.0.0.1)
+// Usage: GameServer [port] [event ratio]   (default 5055, on 127.0.0.1; ratio 1, no point event)
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,13 +18,15 @@ static partial class Server
 	static readonly List<Session> Sessions = new List<Session>();
 	static readonly List<Room> Rooms = new List<Room>();
 	static List<Word> WordList;
-	static int NextRoomCode = 1001, Port;
+	static int NextRoomCode = 1001, Port, EventRatio;
 	static readonly Random Rnd = new Random();
 	static readonly Dictionary<byte, string> OpNames = Names(typeof(PhotonOP)), EvNames = Names(typeof(PhotonEvent));
 
 	static void Main(string[] args)
 	{
 		Port = args.Length > 0 ? int.Parse(args[0]) : 5055;
+		// the API's point-event ratio (checkEvent.do's eventPointRatio): the results' rewards go out multiplied by it
+		EventRatio = args.Length > 1 ? int.Parse(args[1]) : 1;
 		WordList = JsonSerializer.Deserialize<List<Word>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "words.json")));
 		var listener = new PhotonListener(Port);
 		listener.Connected = peer =>
@@ -308,8 +310,8 @@ static partial class Server
 		if (s.Room != null && s.Room.Playing && !s.Observer)
 			Reply(s, PhotonOP.OP_DROP_GAME_RESULT, new Dictionary<byte, object> { [N.DropGameResultData] = new Hashtable
 			{
-				["OneWordPassPoint"] = WordPoint, ["LastRound"] = s.Correct, ["wordReward"] = s.WordReward.ToString(),
-				["usePoint"] = s.UsedPoint.ToString(), ["totalObtainPoint"] = s.GamePoint.ToString(),
+				["OneWordPassPoint"] = WordPoint, ["LastRound"] = s.Correct, ["wordReward"] = (s.WordReward * EventRatio).ToString(),
+				["usePoint"] = s.UsedPoint.ToString(), ["totalObtainPoint"] = (s.WordReward * EventRatio + s.UsedPoint).ToString(),
 			} });
 		Leave(s);
 		Reply(s, PhotonOP.OP_GO_LOBBY);
