@@ -316,10 +316,10 @@ public class APICallManager : MonoBehaviour
 	public void UserResetCall(string i_customerNo)
 	{
 		PrintLog ("UserResetCall");
-		UserResetCallProcess (i_customerNo);
+		StartCoroutine (UserResetCallProcess (i_customerNo));
 	}
 
-	private void UserResetCallProcess(string i_customerNo)
+	private IEnumerator UserResetCallProcess(string i_customerNo)
 	{
 		// The URL is built by joining strings rather than through MakeUrl, and customer number
 		// goes into the {0} slot.
@@ -328,8 +328,11 @@ public class APICallManager : MonoBehaviour
 		PrintLog (apicall);
 
 		WWW callUrl = null;
-		// The request is not awaited, so error holds its value from the moment of construction.
 		callUrl = new WWW (apicall);
+
+		while (callUrl.isDone == false) {
+			yield return null;
+		}
 
 		if(! string.IsNullOrEmpty(callUrl.error) )
 		{
@@ -512,8 +515,8 @@ public class APICallManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Chapter lists are fetched one book at a time, in order. A timeout stops the whole run before
-	/// GetWBListCombine.
+	/// Chapter lists are fetched one book at a time, in order. A timeout or a failed book stops the
+	/// whole run before GetWBListCombine.
 	/// </summary>
 	private IEnumerator WBChapterListCallProcess()
 	{
@@ -543,6 +546,7 @@ public class APICallManager : MonoBehaviour
 			if (!string.IsNullOrEmpty (callUrl.error)) {
 				PrintLogError ("Error : " + callUrl.error);
 				GameManager.instant.SendMessageProxy (gameObject.name, "NetworkErrorSet");
+				yield break;
 
 			} else {
 				try {
@@ -557,22 +561,23 @@ public class APICallManager : MonoBehaviour
 						Count++;
 					}
 
-					// The key is the book index, not a running count. A failed book leaves a gap
-					// at its key.
+					// The key is the book index, not a running count. A failed book stops the run,
+					// so no key is missing.
 					mChapterListDic.Add (count, newListData);
 
 				} catch (Exception ex) {
 					PrintLogError ("Error : " + ex.ToString ());
-					GameManager.instant.SendMessageProxy (gameObject.name, "DataErrorSet", apiDelegate.Method.Name);
+					// Other calls share the retry state and may have cleared it; the chain's call names it then.
+					GameManager.instant.SendMessageProxy (gameObject.name, "DataErrorSet", (apiDelegate ?? new Action<string> (WBBookListCall)).Method.Name);
+					yield break;
 				}
 
 			} 
 			PrintLog ("WBListSet End");
-			// Retry state is cleared after each book, so a later failure in the chain has no saved
-			// call to replay.
-			RemoveAPIState ();
 			count++;
 		}
+		// Retry state is kept until every book is fetched, so a failure in the chain replays it.
+		RemoveAPIState ();
 		GetWBListCombine ();
 	}
 
@@ -1033,17 +1038,15 @@ public class APICallManager : MonoBehaviour
 
 		UnityEngine.Debug.Log ("Question Count : " + GameData.m_QuestionDic.Count);
 
-		// The session start call is made only when at least one question was picked.
+		// The session start call is made only when at least one question was picked. It clears
+		// the retry state itself once it succeeds.
 		if (GameData.m_QuestionDic.Count > 0) {
 			StartCoroutine (WBGameStartAPIProcess (GameData.mPlayerData.m_ID, WBData.mSelectProductNO, WBData.mSelectStudyUnitCode, WBData.mSelectProductName));
 			PrintLog ("QuestionDataSet End");
 		} else {
 			GameManager.instant.WBQuestionCountZero ();
+			RemoveAPIState ();
 		}
-
-		// This runs after the start coroutine is launched but before it finishes, so a failure in
-		// the start call has no retry state.
-		RemoveAPIState ();
 
 	}
 

@@ -65,7 +65,9 @@ public class AndroidManager : MonoBehaviour
 
     public void OpenNoticeWebView(string i_number, string i_url, string i_isShowCheck)
     {
+#if UNITY_ANDROID && !UNITY_EDITOR
         mCurrentActivity.Call("OpenNoticeWebView", i_number, i_url, i_isShowCheck);
+#endif
     }
 
     private void AndroidSendMessage(string function, string value)

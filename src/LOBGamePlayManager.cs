@@ -126,13 +126,14 @@ public class LOBGamePlayManager : LOBGameProcess
 
     void DeleteProcess()
     {
-        // Delete changes only the local label and sends no keyboard event, unlike input and space;
-        // on an empty label nothing is removed.
+        // Delete sends the shortened text as input, so other clients mirror it; on an empty label
+        // nothing is removed.
         if (LOBData.mMyTurn)
 
             if (m_OutputLabel.text.Length > 0)
             {
                 m_OutputLabel.text = m_OutputLabel.text.Substring(0, m_OutputLabel.text.Length - 1);
+                mPhotonNetwork.KeyboardEvent("Input", m_OutputLabel.text);
             }
             else
             {

@@ -128,6 +128,7 @@ public class LOBGameProcess : MonoBehaviour
 	private string mNextWordStartStr0 = "Get ready for the next word.\nCurrent player is mUser\nThe next word in mTime seconds.";
 	private string mNextWordStartStr1 = "Get ready for the next word.\nThe next word in mTime seconds.";
 	private string mMyIncorrectStr = "You spelled it mInputStr,\nthe correct spelling is [FF0000]mAnswer[-].\nOpportunity lost";
+	private string mOtherIncorrectStr = "mUser spelled it mInputStr,\nthe correct spelling is [FF0000]mAnswer[-].\nOpportunity lost";
 	private string mPassUseStr = "PASS. The correct spelling is mAnswer";
 	private string mTimeOverStr = "Time is up, the correct spelling is [FF0000]mAnswer[-].\nOpportunity lost";
 	private string mAddGameStr = "The scores are tied.\nAn extra round will be played to determine the winner.\nThis round will be a speed game.";
@@ -618,9 +619,7 @@ public class LOBGameProcess : MonoBehaviour
 			}
 			else
 			{
-				// mMyIncorrectStr has no "mUser" token, so that Replace changes nothing and other
-				// players see the same wording as the local player.
-				mStr = mMyIncorrectStr;
+				mStr = mOtherIncorrectStr;
 				mStr = mStr.Replace("mUser", LOBData.mCurrentPlayerName);
 				mStr = mStr.Replace("mInputStr", LOBData.mCurrentSubmitStr);
 				mStr = mStr.Replace("mAnswer", GameData.m_QuestionDic[LOBData.mCurrentQuestionNum].mQuestion);
@@ -1011,7 +1010,7 @@ public class LOBGameProcess : MonoBehaviour
 		}
 		else
 		{
-			mStr = mMyIncorrectStr;
+			mStr = mOtherIncorrectStr;
 			mStr = mStr.Replace("mUser", LOBData.mCurrentPlayerName);
 			mStr = mStr.Replace("mInputStr", LOBData.mCurrentSubmitStr);
 			mStr = mStr.Replace("mAnswer", GameData.m_QuestionDic[LOBData.mCurrentQuestionNum].mQuestion);

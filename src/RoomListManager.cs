@@ -127,11 +127,15 @@ public class RoomListManager : MonoBehaviour
     /// </summary>
     public void ViewRoomList(List<RoomListData> i_list)
     {
-        // Replaces the stored list, so any earlier column sort is lost and the sort buttons keep
-        // their last image until clicked again.
+        // Replaces the stored list, then sorts it again by the column whose button shows a sort.
         listRoomListData = SetlistRoomListData(i_list, option);
         SetPageData(listRoomListData);
         SetRoomEnterBool();
+        if (titleState != RoomListRangeState.none) listRoomListData.Sort(titleState == RoomListRangeState.asc ? (Comparison<RoomListData>)RoomTitleAscSort : RoomTitleDesSort);
+        if (roundState != RoomListRangeState.none) listRoomListData.Sort(roundState == RoomListRangeState.asc ? (Comparison<RoomListData>)RoundAscSort : RoundDesSort);
+        if (playerCountState != RoomListRangeState.none) listRoomListData.Sort(playerCountState == RoomListRangeState.asc ? (Comparison<RoomListData>)PlayerCountAscSort : PlayerCountDesSort);
+        if (gameTypeState != RoomListRangeState.none) listRoomListData.Sort(gameTypeState == RoomListRangeState.asc ? (Comparison<RoomListData>)GameTypeAscSort : GameTypeDesSort);
+        if (joinPossibilityState != RoomListRangeState.none) listRoomListData.Sort(joinPossibilityState == RoomListRangeState.asc ? (Comparison<RoomListData>)JoinPossibilityAscSort : JoinPossibilityDesSort);
         RoomListViewProcess(listRoomListData);
     }
     public void RoomListNull()

@@ -149,7 +149,7 @@ public class WBGamePlayManager : WBGameProcess
     public void OkBtnClick()
     {
         mGameManager.StartLoading();
-        // Sends the same end request as QuitOkBtnClick; the reply stores the voucher and point
+        // Sends the same end request as QuitOkBtnClick; here the reply stores the voucher and point
         // rewards and then opens the result scene.
         mGameManager.RequestWBGameEndAPI(new System.Action<WBGameEndResult>(GameEndWBEndAPICall), WBData.APIResultNum, WBData.mLastRound, WBData.mWBClearStage);
     }
@@ -178,7 +178,7 @@ public class WBGamePlayManager : WBGameProcess
     public void QuitOkBtnClick()
     {
         mGameManager.StartLoading();
-        mGameManager.RequestWBGameEndAPI(new System.Action<WBGameEndResult>(GameEndWBEndAPICall), WBData.APIResultNum, WBData.mLastRound, WBData.mWBClearStage);
+        mGameManager.RequestWBGameEndAPI(new System.Action<WBGameEndResult>(QuitWBEndAPICall), WBData.APIResultNum, WBData.mLastRound, WBData.mWBClearStage);
     }
 
     #region API

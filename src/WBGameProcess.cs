@@ -450,18 +450,18 @@ public class WBGameProcess : MonoBehaviour
                 //문제 시작일때
                 if (mFirstStartBool)
                 {
-                    // The first word gets a 5-second lead-in and later words get 3. Each
-                    // QuestionCount tick rewrites the label with the remaining count.
+                    // The first word gets a 5-second lead-in and later words get 3. The full count
+                    // shows here, then each QuestionCount tick shows the next lower one.
                     mQuestionCountRepeat = 5;
                     _infoStr = mQuestionStartStr;
-                    _infoStr = _infoStr.Replace("mTime", mQuestionCountRepeat.ToString());
+                    _infoStr = _infoStr.Replace("mTime", (mQuestionCountRepeat--).ToString());
                     this.ContentAddProcess(_infoStr);
                 }
                 else
                 {
                     mQuestionCountRepeat = 3;
                     _infoStr = mNextStageStartStr;
-                    _infoStr = _infoStr.Replace("mTime", mQuestionCountRepeat.ToString());
+                    _infoStr = _infoStr.Replace("mTime", (mQuestionCountRepeat--).ToString());
                     this.ContentAddProcess(_infoStr);
                     // The next-word sound plays only on later rounds. The first round already
                     // played the start sound in FirstStartSet.
@@ -921,6 +921,7 @@ public class WBGameProcess : MonoBehaviour
         }
         else if (mFinishedStrViewTime <= 0)
         {
+            mFinishedStrViewTime = 1.0f;
             this.mFinishedStrViewBool = false;
             this.GameResultListView();
 
@@ -930,9 +931,10 @@ public class WBGameProcess : MonoBehaviour
     #region 결과리스트 처리
     public void GameResultListView()
     {
-        // Only the lookup map is cleared here. Row objects already under mResultParent are not
-        // removed.
+        // The lookup map and the rows already under mResultParent are cleared before the rows are
+        // made again.
         mResultObjDic.Clear();
+        GameObjectUtility.DestroyAllChildren(mResultParent);
         int _length = WBData.mLastRound;
 
 

@@ -123,7 +123,7 @@ public class LeagueGameTests
 			Type(b, "zz", true);
 			stands.Server.Expect("10002 <- OP_REANSWER_CHANCE");
 			b.Do("send GamePlayObj ReanswerNoBtnClick");
-			Screen(a, "mContentLabel = You spelled it zz");
+			Screen(a, "mContentLabel = K*******i spelled it zz");
 			stands.Server.Expect("10002 <- EV_GAME_RESULT", 15);
 			Screen(a, "mContentLabel = The game is up.");
 			Screen(b, "mContentLabel = The game is up.");

@@ -363,7 +363,7 @@ public class LeagueLobbyTests
 		try
 		{
 			var rooms = Enumerable.Range(0, 30).Select(i => new RoomListData { mRoomCode = (1000 + i).ToString(), mTitle = "R" + (29 - i).ToString("00"), mGameRound = 5, mMaxUserNum = 2, mPlayerCount = 1 }).ToList();
-			list.callerRoomListRequest = () => list.ViewRoomList(rooms);   // the server answers a new request with the same rooms
+			list.callerRoomListRequest = () => list.ViewRoomList(rooms.ToList());   // the server answers a new request with the same rooms, unsorted
 			list.ViewRoomList(rooms);
 			Transform grid = go.transform.Find("RoomListManager/uiGridRoomList");
 			UILabel page = go.transform.Find("RoomListManager/uiLabelPage").GetComponent<UILabel>();
@@ -372,10 +372,10 @@ public class LeagueLobbyTests
 			Assert.Equal((5, "2/2", "[1025]R04"), (grid.childCount, page.text, Title(grid)));
 			list.OnClickButtonRoomTitle();
 			Assert.Equal("[1004]R25", Title(grid));
-			list.OnClickButtonRoomTitle();
-			Assert.Equal("[1025]R04", Title(grid));
 			list.OnClickButtonPrev();
-			Assert.Equal((25, "1/2", "[1000]R29"), (grid.childCount, page.text, Title(grid)));
+			Assert.Equal((25, "1/2", "[1029]R00"), (grid.childCount, page.text, Title(grid)));
+			list.OnClickButtonRoomTitle();
+			Assert.Equal("[1000]R29", Title(grid));
 		}
 		finally
 		{

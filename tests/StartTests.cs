@@ -55,4 +55,15 @@ public class StartTests
 		game.Do("click MainPageObj/MainManager/goQuitPopup/Button_ok MainPageObj OnButtonClickPopupQuitOK");
 		game.Expect("[app] quit");
 	}
+
+	[Fact]
+	public void AnObjectLookedUpAgainAfterTheCachedOneIsDestroyedIsTheNewOne()
+	{
+		var cached = new UnityEngine.GameObject("Cached");
+		Assert.Same(cached, QuameNex.GameObjectUtility.Find("Cached"));
+		UnityEngine.Object.DestroyImmediate(cached);
+		var found = new UnityEngine.GameObject("Cached");
+		try { Assert.Same(found, QuameNex.GameObjectUtility.Find("Cached")); }
+		finally { UnityEngine.Object.DestroyImmediate(found); }
+	}
 }

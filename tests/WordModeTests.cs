@@ -25,6 +25,15 @@ public class WordModeTests
 		return game;
 	}
 
+	/// <summary>The web stand-in's arguments: this answer at that path, then the shipped data.</summary>
+	static string[] Answer(string path, string text)
+	{
+		string data = Path.Combine(Path.GetTempPath(), "wq-wb-" + System.Guid.NewGuid());
+		Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(data, path)));
+		File.WriteAllText(Path.Combine(data, path), text);
+		return new[] { "--data", data, "--data", Path.Combine(Proc.Root, "stubs/WebServer/data") };
+	}
+
 	static string Key(char c) => Keys + "goLowerCaseKeyboard/" + c + "\" Keyboard OnClickAlphabetButton";
 
 	/// <summary>The word of the round, as it is played.</summary>
@@ -62,11 +71,30 @@ public class WordModeTests
 			game.Do($"click MainPageObj/MainManager/{popup}/Button_ok");
 			game.Expect("[host] inactive: MainPageObj/MainManager/" + popup);
 		}
+		// a book's chapter list that fails to parse stops the run with the data error
+		using (var bad = new Stands(Answer("data.example/hssb/cust/requestData/p_nm=U0JNVVNFUi5XQl9QS0dfQVBJLlNQX0xfU1RVRFlfVU5JVA==/in2=201.json", "null")))
+		using (var game = Open(bad))
+		{
+			game.Expect("DataErrorSet");
+			game.Do("screen");
+			game.Expect("_DataErrorPrefabs(Clone)/Label_message = ");
+			Assert.False(game.Saw("[exception]"));
+		}
 	}
 
 	[Fact]
-	public void LoadingFetchesQuestionsStartsTheGameAndDownloadsEachWord()
+	public void LoadingFetchesQuestionsStartsTheGameDownloadsEachWordAndQuitGoesBackToMain()
 	{
+		using (var bad = new Stands(Answer("api.example/api/wb/start.do.json", "null")))
+		using (var failing = Open(bad))
+		{
+			failing.Expect("NonClearStage");
+			failing.Do("click MainPageObj/MainManager/mChapterSelectParent/000");
+			failing.Expect("DataErrorSet");
+			failing.Do("screen");
+			failing.Expect("Code : QuestionDataCall");
+			Assert.False(failing.Saw("[exception]"));
+		}
 		using var stands = new Stands();
 		using var game = Open(stands, row: "000");
 		stands.Web.Expect("in1=10001&in2=30&in3=2");
@@ -79,16 +107,17 @@ public class WordModeTests
 		game.Do("screen");
 		game.Expect("mTotalRoundLabel = ROUND 1/5");
 		Assert.False(game.Saw("[error]") || game.Saw("[exception]"));
+		game.Do("key Escape");
+		game.Do("click \"UI Root/QuitOk\" GamePlayObj QuitOkBtnClick");
+		stands.Web.Expect("gameOver.do");
+		game.Expect("RankingViewSet");
 	}
 
 	[Fact]
 	public void PlayChecksAnswersSavesRoundsAndEndsOnTimeOver()
 	{
-		string data = Path.Combine(Path.GetTempPath(), "wq-wb-" + System.Guid.NewGuid());
-		Directory.CreateDirectory(Path.Combine(data, "api.example/api/wb"));
-		File.WriteAllText(Path.Combine(data, "api.example/api/wb/settingInfo.do.json"),
-			"{\"roundTime\": 8.0, \"newestCompleteCount\": 2, \"planCount\": 2, \"completeCount\": 3}");
-		using var stands = new Stands("--data", data, "--data", Path.Combine(Proc.Root, "stubs/WebServer/data"));
+		using var stands = new Stands(Answer("api.example/api/wb/settingInfo.do.json",
+			"{\"roundTime\": 8.0, \"newestCompleteCount\": 2, \"planCount\": 2, \"completeCount\": 3}"));
 		using var game = Open(stands, row: "000");
 		string word = Word(game);
 		game.Do("click \"" + Key(word[0]));
@@ -129,8 +158,7 @@ public class WordModeTests
 	{
 		using var stands = new Stands();
 		using var game = Open(stands, row: "000");
-		game.Do("key Escape");
-		game.Do("click \"UI Root/QuitOk\" GamePlayObj QuitOkBtnClick");
+		Lose(game);
 		stands.Web.Expect("gameOver.do%3F [wbId=90001&totalQuestionCnt=5&correctCnt=0]");
 		game.Expect("eff_congratulation");
 		game.Do("screen");
@@ -139,15 +167,28 @@ public class WordModeTests
 		game.Expect("Next Game : B103 : B102");
 		game.Do("click \"UI Root/NextOk\" GameResultObj NextGameStart");
 		stands.Web.Expect("studyUnitCode=B103");
-		game.Expect("eff_myturn");
-		game.Do("click \"UI Root/Quit\" GamePlayObj QuitBtnClick");
-		game.Do("click \"UI Root/QuitOk\" GamePlayObj QuitOkBtnClick");
+		Lose(game);
 		game.Expect("eff_congratulation");
 		game.Do("click \"UI Root/Main\" GameResultObj MainBtnClick");
 		game.Do("click \"UI Root/MainOk\" GameResultObj MainOkBtnClick");
 		game.Expect("RankingViewSet");
 		game.Do("screen");
 		game.Expect("mUserDataObj/UserName = Hong Gildong");
+	}
+
+	/// <summary>Answers the round wrong, and again at the second try, then opens the result from the list.</summary>
+	static void Lose(Proc game)
+	{
+		Word(game);
+		for (int i = 0; i < 2; i++)
+		{
+			game.Do("click \"" + Key('x'));
+			game.Do("click \"" + Keys + "Submit\" Keyboard OnClickSubmitButton");
+			game.Expect("Incorrect");
+		}
+		game.Expect("eff_gameup");
+		game.Do("wait 1.5");
+		game.Do("click \"UI Root/Ok\" GamePlayObj OkBtnClick");
 	}
 
 	/// <summary>A play scene in-process on these words, started as WBGamePlayManager.Start does; the objects go with the action.</summary>

@@ -27,9 +27,9 @@ namespace QuameNex
                 return null;
             }
 
-            // A collected target leaves a stale entry; removing it lets the next
+            // A collected or destroyed target leaves a stale entry; removing it lets the next
             // FindOrAddReference search again.
-            if (reference.Target == null)
+            if (reference.Target == null || (reference.Target is UnityEngine.Object && (UnityEngine.Object)reference.Target == null))
             {
                 dicObject.Remove(i_uri);
                 return null;
