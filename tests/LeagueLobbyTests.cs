@@ -182,6 +182,12 @@ public class LeagueLobbyTests
 		{
 			poor.Do(Create);
 			Assert.Contains("LobbyObj/LobbyManager/mAlertLabel = 티켓이 없어서 게임방에 입장 할 수 없습니다.", Screen(poor));
+			// the closed alert gives the back key back, which opens the quit popup
+			poor.Do("click LobbyObj/LobbyManager/mAlertPopup/Button_ok LobbyObj AlertPopupFalse");
+			poor.Do("key Escape");
+			poor.Do("click LobbyObj/LobbyManager/mQuitBlind");
+			Screen(poor);
+			Assert.False(poor.Saw("[host] inactive"));
 		}
 		using var first = InLobby(stands, "10001");
 		using var second = InLobby(stands, "10002");
