@@ -508,7 +508,7 @@ public class APICallManager : MonoBehaviour
 				}
 			} catch (Exception ex) {
 				PrintLogError ("Error : " + ex.ToString ());
-				GameManager.instant.SendMessageProxy (gameObject.name, "DataErrorSet", apiDelegate.Method.Name);
+				GameManager.instant.SendMessageProxy (gameObject.name, "DataErrorSet", (apiDelegate ?? new Action<string> (WBBookListCall)).Method.Name);
 			}
 
 		} 
@@ -849,7 +849,7 @@ public class APICallManager : MonoBehaviour
 				}
 			} catch (Exception ex) {
 				PrintLogError ("Error : " + ex.ToString ());
-				GameManager.instant.SendMessageProxy (gameObject.name, "DataErrorSet", apiDelegate.Method.Name);
+				GameManager.instant.SendMessageProxy (gameObject.name, "DataErrorSet", (apiDelegate ?? new Action<string, int, string> (QuestionDataCall)).Method.Name);
 			}
 
 		} 
@@ -992,7 +992,7 @@ public class APICallManager : MonoBehaviour
 					PrintLog("TotalCount : " + TotalCount);
 				} catch (Exception ex) {
 					PrintLogError ("Error : " + ex.ToString ());
-					GameManager.instant.SendMessageProxy (gameObject.name, "DataErrorSet", apiDelegate.Method.Name);
+					GameManager.instant.SendMessageProxy (gameObject.name, "DataErrorSet", (apiDelegate ?? new Action<string, int, string> (QuestionDataCall)).Method.Name);
 				}
 			} 
 		}
@@ -1099,7 +1099,8 @@ public class APICallManager : MonoBehaviour
 
 			} catch (Exception ex) {
 				PrintLogError ("Error : " + ex.ToString ());
-				GameManager.instant.SendMessageProxy (gameObject.name, "DataErrorSet", apiDelegate.Method.Name);
+				// Other calls share the retry state and may have cleared it; the chain's call names it then.
+				GameManager.instant.SendMessageProxy (gameObject.name, "DataErrorSet", (apiDelegate ?? new Action<string, int, string> (QuestionDataCall)).Method.Name);
 			}
 
 		} 

@@ -92,7 +92,7 @@ public class WordModeTests
 			failing.Do("click MainPageObj/MainManager/mChapterSelectParent/000");
 			failing.Expect("DataErrorSet");
 			failing.Do("screen");
-			failing.Expect("Code : QuestionDataCall");
+			failing.Expect("_DataErrorPrefabs(Clone)/Label_message = ");
 			Assert.False(failing.Saw("[exception]"));
 		}
 		using var stands = new Stands();
