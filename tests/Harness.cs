@@ -138,6 +138,15 @@ public sealed class Stands : IDisposable
 		}
 	}
 
+	/// <summary>The web stand-in's arguments: this answer at that path, then the shipped data.</summary>
+	public static string[] Answer(string path, string text)
+	{
+		string data = Path.Combine(Path.GetTempPath(), "wq-data-" + Guid.NewGuid());
+		Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(data, path)));
+		File.WriteAllText(Path.Combine(data, path), text);
+		return new[] { "--data", data, "--data", Path.Combine(Proc.Root, "stubs/WebServer/data") };
+	}
+
 	/// <summary>Waits until the stand-in is on; one that found its port in use starts again on a new one.</summary>
 	static void Started(ref Proc proc, string text, Func<int, Proc> start, ref int port)
 	{

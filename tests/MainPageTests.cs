@@ -246,10 +246,7 @@ public class MainPageTests
 	[Fact]
 	public void WebErrorsShowTheirPopupsAndRetryGoesOn()
 	{
-		string bad = Path.Combine(Path.GetTempPath(), "wq-bad-" + Guid.NewGuid());
-		Directory.CreateDirectory(Path.Combine(bad, "api.example/api/league"));
-		File.WriteAllText(Path.Combine(bad, "api.example/api/league/checkEvent.do.json"), "null");   // no data: the callback fails
-		using (var stands = new Stands("--data", bad, "--data", Path.Combine(Proc.Root, "stubs/WebServer/data")))
+		using (var stands = new Stands(Stands.Answer("api.example/api/league/checkEvent.do.json", "null")))   // no data: the callback fails
 		using (var game = stands.Host())
 		{
 			game.Do(Login);

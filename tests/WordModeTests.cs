@@ -25,15 +25,6 @@ public class WordModeTests
 		return game;
 	}
 
-	/// <summary>The web stand-in's arguments: this answer at that path, then the shipped data.</summary>
-	static string[] Answer(string path, string text)
-	{
-		string data = Path.Combine(Path.GetTempPath(), "wq-wb-" + System.Guid.NewGuid());
-		Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(data, path)));
-		File.WriteAllText(Path.Combine(data, path), text);
-		return new[] { "--data", data, "--data", Path.Combine(Proc.Root, "stubs/WebServer/data") };
-	}
-
 	static string Key(char c) => Keys + "goLowerCaseKeyboard/" + c + "\" Keyboard OnClickAlphabetButton";
 
 	/// <summary>The word of the round, as it is played.</summary>
@@ -72,7 +63,7 @@ public class WordModeTests
 			game.Expect("[host] inactive: MainPageObj/MainManager/" + popup);
 		}
 		// a book's chapter list that fails to parse stops the run with the data error
-		using (var bad = new Stands(Answer("data.example/hssb/cust/requestData/p_nm=U0JNVVNFUi5XQl9QS0dfQVBJLlNQX0xfU1RVRFlfVU5JVA==/in2=201.json", "null")))
+		using (var bad = new Stands(Stands.Answer("data.example/hssb/cust/requestData/p_nm=U0JNVVNFUi5XQl9QS0dfQVBJLlNQX0xfU1RVRFlfVU5JVA==/in2=201.json", "null")))
 		using (var game = Open(bad))
 		{
 			game.Expect("DataErrorSet");
@@ -85,7 +76,7 @@ public class WordModeTests
 	[Fact]
 	public void LoadingFetchesQuestionsStartsTheGameDownloadsEachWordAndQuitGoesBackToMain()
 	{
-		using (var bad = new Stands(Answer("api.example/api/wb/start.do.json", "null")))
+		using (var bad = new Stands(Stands.Answer("api.example/api/wb/start.do.json", "null")))
 		using (var failing = Open(bad))
 		{
 			failing.Expect("NonClearStage");
@@ -116,7 +107,7 @@ public class WordModeTests
 	[Fact]
 	public void PlayChecksAnswersSavesRoundsAndEndsOnTimeOver()
 	{
-		using var stands = new Stands(Answer("api.example/api/wb/settingInfo.do.json",
+		using var stands = new Stands(Stands.Answer("api.example/api/wb/settingInfo.do.json",
 			"{\"roundTime\": 8.0, \"newestCompleteCount\": 2, \"planCount\": 2, \"completeCount\": 3}"));
 		using var game = Open(stands, row: "000");
 		string word = Word(game);
