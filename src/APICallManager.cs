@@ -63,7 +63,7 @@ public class APICallManager : MonoBehaviour
 		}
 	}
 
-	private static readonly JsonSerializerSettings traceWriter = new JsonSerializerSettings
+	private static readonly JsonSerializerSettings traceWriterSettings = new JsonSerializerSettings
 	{
 		TraceWriter = new NLogTraceWriter()
 	};
@@ -137,7 +137,7 @@ public class APICallManager : MonoBehaviour
 
 		PrintLog ("RequestOK");
 
-		T field = default(T);
+		T result = default(T);
 		if (www.error != null) {
 			PrintLogError (www.error);
 			GameManager.instant.SendMessageProxy (gameObject.name, "NetworkErrorSet");
@@ -147,19 +147,19 @@ public class APICallManager : MonoBehaviour
 			PrintLog ("JsonConvert Start");
 			var wwwText = www.text;
 
-			field = JsonConvert.DeserializeObject<T> (wwwText);
+			result = JsonConvert.DeserializeObject<T> (wwwText);
 			PrintLog ("JsonConvert End");
 
 			// The saved retry state is cleared before the callback runs, so the callback can
 			// record its own call for retry.
 			RemoveAPIState();
 			UnityEngine.Debug.Log("Callback");
-			i_callback (field);			
+			i_callback (result);			
 		} catch (Exception ex) {
 			PrintLogError ("Error : " + ex.ToString ());
 			// After RemoveAPIState (a failing callback) the callback names the call.
 			GameManager.instant.SendMessageProxy (gameObject.name, "DataErrorSet", (apiDelegate ?? i_callback).Method.Name);
-			field = default(T);
+			result = default(T);
 		}
 	}
 
@@ -521,12 +521,12 @@ public class APICallManager : MonoBehaviour
 	private IEnumerator WBChapterListCallProcess()
 	{
 		mChapterListDic.Clear ();
-		int count = 0;
-		while (count < mBookListDic.Count) {
+		int bookIndex = 0;
+		while (bookIndex < mBookListDic.Count) {
 			string url = mChapterListCallURL;
 
-			url = url.Replace ("Value0", mBookListDic [count].customer_no.ToString ());
-			url = url.Replace ("Value1", mBookListDic [count].product_no.ToString ());
+			url = url.Replace ("Value0", mBookListDic [bookIndex].customer_no.ToString ());
+			url = url.Replace ("Value1", mBookListDic [bookIndex].product_no.ToString ());
 			WWW callUrl = null;
 			callUrl = new WWW (url);
 
@@ -563,7 +563,7 @@ public class APICallManager : MonoBehaviour
 
 					// The key is the book index, not a running count. A failed book stops the run,
 					// so no key is missing.
-					mChapterListDic.Add (count, newListData);
+					mChapterListDic.Add (bookIndex, newListData);
 
 				} catch (Exception ex) {
 					PrintLogError ("Error : " + ex.ToString ());
@@ -574,7 +574,7 @@ public class APICallManager : MonoBehaviour
 
 			} 
 			PrintLog ("WBListSet End");
-			count++;
+			bookIndex++;
 		}
 		// Retry state is kept until every book is fetched, so a failure in the chain replays it.
 		RemoveAPIState ();

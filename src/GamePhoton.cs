@@ -138,7 +138,7 @@ public class GamePhoton : PhotonClient
 
 		Hashtable hash = new Hashtable();
 		string id = string.Empty;
-		string roomCode = string.Empty;
+		string userName = string.Empty;
 		bool result = false;
 		string result_str = string.Empty;
 		Hashtable roomhash = null;
@@ -149,7 +149,7 @@ public class GamePhoton : PhotonClient
 		{
 		case PhotonOP.OP_ZERO:
 			id = string.Empty;
-			roomCode = string.Empty;
+			userName = string.Empty;
 			hash = new Hashtable();
 
 			// 99 is the fallback when the response has no user state parameter, and it is still
@@ -161,7 +161,7 @@ public class GamePhoton : PhotonClient
 				{
 					hash = (Hashtable)temp.Value;
 					id = (string)hash[PhotonNetworkCode.LogInOutUserIDCode];
-					roomCode = (string)hash[PhotonNetworkCode.LogInOutUserName];
+					userName = (string)hash[PhotonNetworkCode.LogInOutUserName];
 				}
 
 				if(temp.Key == PhotonNetworkCode.LogInOutUserState)
@@ -203,7 +203,7 @@ public class GamePhoton : PhotonClient
 				}
 			}
 
-			Debug.Log(id + " : " + roomCode + " : " + state_int + " : " + LOBData.m_UserState);
+			Debug.Log(id + " : " + userName + " : " + state_int + " : " + LOBData.m_UserState);
 			break;
 		case PhotonOP.OP_LOBBY_REQUEST:
 			// roomLevelCode stays ResultFail when the response has no result code, which leaves
@@ -217,7 +217,7 @@ public class GamePhoton : PhotonClient
 				{
 					hash = (Hashtable)temp.Value;
 					id = (string)hash[PhotonNetworkCode.LogInOutUserIDCode];
-					roomCode = (string)hash[PhotonNetworkCode.LogInOutUserName];
+					userName = (string)hash[PhotonNetworkCode.LogInOutUserName];
 				}
 
 				if(temp.Key == PhotonNetworkCode.LogInOutResultCode)

@@ -440,16 +440,16 @@ public class InvitationSenderManager : MonoBehaviour
 
 				// Test path: relies on TestCenterDataSet having used keys 0..Count-1 so
 				// dicCenterData[i] exists.
-				AgencyhData[] i_data = new AgencyhData[dicCenterData.Count];
-				for (int i = 0; i < i_data.Length; i++) 
+				AgencyhData[] centerData = new AgencyhData[dicCenterData.Count];
+				for (int i = 0; i < centerData.Length; i++) 
 				{
-					i_data[i] = new AgencyhData();
-					i_data[i].agencyNo = dicCenterData[i].agencyNo;
-					i_data[i].agencyName = dicCenterData[i].agencyName;
-					i_data[i].sido = dicCenterData[i].sido;
+					centerData[i] = new AgencyhData();
+					centerData[i].agencyNo = dicCenterData[i].agencyNo;
+					centerData[i].agencyName = dicCenterData[i].agencyName;
+					centerData[i].sido = dicCenterData[i].sido;
 				}
 
-				ResultCenterSearchList(i_data);
+				ResultCenterSearchList(centerData);
 			}
 			else
 			{

@@ -306,7 +306,7 @@ public class LOBGameProcess : MonoBehaviour
 	
 	public void ConnectedUserViewerSet()
 	{
-		bool mOtherUserBool = false;
+		bool mMyUserFoundBool = false;
 		if(!LOBData.mObserver)
 		{
 			// Walks up to 8 connected users. The local player takes no side slot, so every user
@@ -321,7 +321,7 @@ public class LOBGameProcess : MonoBehaviour
 					if(LOBData.mConnectedUserDic[im].mID == GameData.mPlayerData.m_ID)
 					{
 						Debug.Log("MyRank : " +  LOBData.mConnectedUserDic[im].mMyRank)	;
-						mOtherUserBool = true;
+						mMyUserFoundBool = true;
 						LOBData.mGetPointFloat = LOBData.mConnectedUserDic[im].mPoint;
 						UserPointSet(LOBData.mGetPointFloat);
 						UserRankSet(LOBData.mConnectedUserDic[im].mMyRank);
@@ -331,7 +331,7 @@ public class LOBGameProcess : MonoBehaviour
 					else
 					{
 						int userViewerNum;
-						if(!mOtherUserBool)
+						if(!mMyUserFoundBool)
 						{
 							userViewerNum = im;
 						}

@@ -438,8 +438,8 @@ public class LobbyManager : MonoBehaviour {
 	{
 		int num = int.Parse(mine.name);
 
-		int maxNum = mMaxUserNum[num, 0];
-		int minNum = mMaxUserNum[num, 1];
+		int minNum = mMaxUserNum[num, 0];
+		int maxNum = mMaxUserNum[num, 1];
 				
 		// Row 0 picks a random real row. Range(1, 5) has an exclusive upper bound, so rows 1 to 4
 		// can be chosen (Length 10 / 2 columns = 5).
@@ -451,10 +451,8 @@ public class LobbyManager : MonoBehaviour {
 		}
 		else
 		{
-			// The local names are swapped relative to the table, so min still gets column 0 and
-			// max column 1.
-			mRoomData.mMinUser = maxNum;
-			mRoomData.mMaxUser = minNum;
+			mRoomData.mMinUser = minNum;
+			mRoomData.mMaxUser = maxNum;
 		}
 		
 		EnterRoomProcess();

@@ -997,13 +997,13 @@ public class MainManager : MonoBehaviour
 
     void SetRemainTime()
     {
-        DateTime remainingTime = System.DateTime.Now;
+        DateTime nowDate = System.DateTime.Now;
 
         // Once the end time has passed, the label and slider stop updating and keep their last
         // values until SetAllTime runs again.
-        if (0 > System.DateTime.Compare(mEndTime, remainingTime)) { return; }
+        if (0 > System.DateTime.Compare(mEndTime, nowDate)) { return; }
 
-        TimeSpan spanner = mEndTime.Subtract((System.DateTime)remainingTime);
+        TimeSpan spanner = mEndTime.Subtract(nowDate);
 
         string remainStr = mRemainStr;
         remainStr = remainStr.Replace("Value0", spanner.Days.ToString());

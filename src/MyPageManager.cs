@@ -232,15 +232,15 @@ public class MyPageManager : MonoBehaviour
 		DateTime _endDt = DateTime.Today.AddDays( _endDow - _todayDow );
 		_endDt = _endDt.AddHours( 20 );
 		TimeSpan _remainTime = _endDt - DateTime.Now;
-		int post_cvtcount = 0;
+		int _remainDays = 0;
 		// A span of exactly 7 days is shown as 0 days; the hours and minutes still count down.
 		if ( _remainTime.Days == 7 ){
-			post_cvtcount = 0;
+			_remainDays = 0;
 		}else{
-			post_cvtcount = _remainTime.Days;
+			_remainDays = _remainTime.Days;
 		}
 
-		uiLabelRankingRemainTime.text = string.Format( "{0}일 {1:00}시 {2:00}분", post_cvtcount, _remainTime.Hours, _remainTime.Minutes );
+		uiLabelRankingRemainTime.text = string.Format( "{0}일 {1:00}시 {2:00}분", _remainDays, _remainTime.Hours, _remainTime.Minutes );
 		mGameManager.EndLoading();
 		// From this point on, tab and toggle events are allowed to send requests.
 		startRequest = false;

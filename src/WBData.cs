@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Process-wide workbook state shared across scenes, like LOBData.
+/// Process-wide word-mode (WordBuster) state shared across scenes, like LOBData.
 /// </summary>
 public static class WBData{
 	public static Dictionary<int, WBCombineListData> mWBCombineListDataDic = new Dictionary<int, WBCombineListData>();//스테이지 참여에 필요한 상품데이터 모음
