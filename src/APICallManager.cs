@@ -301,15 +301,11 @@ public class APICallManager : MonoBehaviour
 
 	private T JsonConvertDeserializeObject<T>(string i_json, ITraceWriter i_traceWriter = null)
 	{
-		T field = default(T);
-
 		// The shared settings keep this trace writer until the next call. Passing null turns
 		// tracing off.
 		jsonSerializerSet.TraceWriter = i_traceWriter;
 
-		field = JsonConvert.DeserializeObject<T> (i_json, jsonSerializerSet);
-
-		return field;
+		return JsonConvert.DeserializeObject<T> (i_json, jsonSerializerSet);
 	}
 
 
@@ -842,9 +838,8 @@ public class APICallManager : MonoBehaviour
 				int Count = 0;
 
 				foreach (PrevChapterListData1 getData in data.Out1) {
-					PrevChapterListData1 newListData = getData;
 					PrintLog(getData.product_no + " : " + getData.study_unit_code);
-					mPrevChapterListDic.Add (Count, newListData);
+					mPrevChapterListDic.Add (Count, getData);
 					Count++;
 				}
 			} catch (Exception ex) {
@@ -945,11 +940,9 @@ public class APICallManager : MonoBehaviour
 					var data = JsonConvert.DeserializeObject<QuestionListData0> (callUrlText);
 
 					ArrayList getQuestionData = new ArrayList();
-					int count = 0;
 
 					foreach (QuestionListData1 getData in data.Out1) {
 						getQuestionData.Add(getData);
-						count++;
 					}
 					PrintLog("GetQuestionDataCount : " + getQuestionData.Count);
 

@@ -97,7 +97,7 @@ public class GameManager : MonoBehaviour {
 		// and download managers fetched in GetScriptes.
 		DontDestroyOnLoad(this);
 
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		GetScriptes();
 
@@ -339,8 +339,7 @@ public class GameManager : MonoBehaviour {
 	
 	public string GetWASAddress()
 	{
-		string address = mAPICall.mAPIServerIP + ":" + mAPICall.mAPIServerPort;
-		return address;
+		return mAPICall.mAPIServerIP + ":" + mAPICall.mAPIServerPort;
 	}
 
 	public void InvitationPopupStateSet(int state)
@@ -941,8 +940,7 @@ public class GameManager : MonoBehaviour {
         GameData.mPlayerData.m_TeacherNO = data.teacherNo;
 
 		// Throws if teacherNm is null, because NameCoded reads its Length.
-		string teacherName = NameCoded(data.teacherNm);
-		GameData.mPlayerData.m_TeacherName = teacherName; 
+		GameData.mPlayerData.m_TeacherName = NameCoded(data.teacherNm);
 		
 		GameData.mPlayerData.m_Exp = data.accurePoint;
 		GameData.mPlayerData.m_Voucher = data.obtainVoucher;

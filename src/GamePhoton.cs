@@ -244,7 +244,7 @@ public class GamePhoton : PhotonClient
 			{
 				if(roomLevelCode != PhotonNetworkCode.ResultFail)
 				{
-					LOBData.mLeagueLevel = (LeagueLevel)(int)roomLevelCode;
+					LOBData.mLeagueLevel = (LeagueLevel)roomLevelCode;
 					SendMessageProxy(ObjectNames.m_StageSelectObj, "GoToTheLobby");
 				}
 			}

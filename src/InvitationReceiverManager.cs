@@ -150,9 +150,7 @@ public class InvitationReceiverManager : MonoBehaviour {
 	}
 	
 	GameObject InviationLoadingSet(){
-		GameObject inVal = NGUITools.AddChild(GameObject.Find(s_InvitationParent), goInviationMove);
-
-		return inVal;
+		return NGUITools.AddChild(GameObject.Find(s_InvitationParent), goInviationMove);
 	}
 
 	void DisConnectServer(){

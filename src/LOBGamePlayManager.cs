@@ -56,16 +56,13 @@ public class LOBGamePlayManager : LOBGameProcess
             // Waits here until the current question's audio has finished downloading; only then
             // does the round advance to Watting and ask the network to start the next step, so
             // playback never begins without audio.
-            if (!(GameData.m_QuestionDic[LOBData.mCurrentQuestionNum].mQuestionAudioDownloadBool))
-            {}
-            else
-                if (GameData.m_QuestionDic[LOBData.mCurrentQuestionNum].mQuestionAudioDownloadBool)
-                {
-                    // Set before NextStepStart so later frames do not send the request again while
-                    // the reply is pending.
-                    mRoundStep = RoundStep.Watting;
-                    mPhotonNetwork.NextStepStart();
-                }
+            if (GameData.m_QuestionDic[LOBData.mCurrentQuestionNum].mQuestionAudioDownloadBool)
+            {
+                // Set before NextStepStart so later frames do not send the request again while
+                // the reply is pending.
+                mRoundStep = RoundStep.Watting;
+                mPhotonNetwork.NextStepStart();
+            }
         }
         else if (mRoundStep == RoundStep.Play)
         {

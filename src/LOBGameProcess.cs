@@ -1612,7 +1612,7 @@ public class LOBGameProcess : MonoBehaviour
 	{
 		if (GameData.m_QuestionDic[LOBData.mCurrentQuestionNum].listUseSpeciallLetters.Count > 0)
 		{
-			string mStr = "입력할 특수 문자 : "; ;
+			string mStr = "입력할 특수 문자 : ";
 			for(int i = 0; i < GameData.m_QuestionDic[LOBData.mCurrentQuestionNum].listUseSpeciallLetters.Count; i++)
 			{
 				mStr = mStr + " " + GameData.m_QuestionDic[LOBData.mCurrentQuestionNum].listUseSpeciallLetters[i];

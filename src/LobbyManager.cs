@@ -460,11 +460,7 @@ public class LobbyManager : MonoBehaviour {
 	
 	private int RandomNumGet(int min, int max)
 	{
-		int num = 0;
-		
-		num = UnityEngine.Random.Range(min,max);
-		
-		return num;
+		return UnityEngine.Random.Range(min,max);
 	}
 	
 	public void HelpPlay()

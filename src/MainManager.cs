@@ -253,7 +253,6 @@ public class MainManager : MonoBehaviour
         mGameManager.StartLoading();
 
         Debug.Log("RankingViewSet");
-        int Lv = GameData.mRankginPageDic.Count;
         GameObjectUtility.DestroyAllChildren(mRankingParentObj);
 
         int i = 0;
@@ -976,14 +975,14 @@ public class MainManager : MonoBehaviour
         tempChangeDate = (dayOfWeek == 3 && hour >= 20 ? 7 : 0);
         // Sunday is special-cased with the same +3 days that _EndDayInt[0] holds. The table is
         // indexed by DayOfWeek, where Sunday is 0 and Saturday is 6.
-        tempDate = nowDate.AddDays(dayOfWeek == 0 ? 3 : _EndDayInt[(int)dayOfWeek] + tempChangeDate);
+        tempDate = nowDate.AddDays(dayOfWeek == 0 ? 3 : _EndDayInt[dayOfWeek] + tempChangeDate);
         tempDate = tempDate.AddHours(_EndHourInt[hour]);
         // The minute and second steps here round up to the next full hour boundary. The matching
         // steps for the start time below subtract the same amounts instead.
         tempDate = tempDate.AddMinutes(59 - min);
         mEndTime = tempDate.AddSeconds(60 - sec);
 
-        tempDate = nowDate.AddDays(dayOfWeek == 0 ? -4 : _StartDayInt[(int)dayOfWeek] + tempChangeDate);
+        tempDate = nowDate.AddDays(dayOfWeek == 0 ? -4 : _StartDayInt[dayOfWeek] + tempChangeDate);
         tempDate = tempDate.AddHours(hour == 0 ? 20 : _StartHourInt[hour]);
         tempDate = tempDate.AddMinutes(min == 0 ? 0 : (0 - min));
         mStartTime = tempDate.AddSeconds(sec == 0 ? 0 : (0 - sec));

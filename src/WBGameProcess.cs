@@ -750,7 +750,7 @@ public class WBGameProcess : MonoBehaviour
         // Fraction of the total time left. For example, with a 30-second limit, 10 whole seconds
         // and 0.5 of a second left gives (10 - 1 + 0.5) / 30, about 0.32.
         float _value = (float)value - 1 + second;
-        _progresValue = ((float)_value / GameOption.mWB_AnswerInputTimer);
+        _progresValue = (_value / GameOption.mWB_AnswerInputTimer);
 
         mTimerSlider.value = _progresValue;
     }

@@ -106,8 +106,7 @@ public class WBGameResultManager : MonoBehaviour {
 	{
 		if (NextGameCheck ()) {
 			if (WBData.mWBPlayCount > 0) {
-				string tempStr = WBPlaycountStr;
-				WBPlayCountLabel.text = tempStr;
+				WBPlayCountLabel.text = WBPlaycountStr;
 				PopupTweenStart (NextGamePopupObj);
 			} else if (WBData.mWBPlayCount <= 0) {
 				PopupTweenStart (PlayCountZeroPopupObj);

@@ -16,8 +16,7 @@ namespace QuameNex
             }
 
             // Gives null without a warning when the object lacks the component.
-            T component = i_target.GetComponent<T>();
-            return component;
+            return i_target.GetComponent<T>();
         }
 
 
@@ -38,8 +37,7 @@ namespace QuameNex
         public static T FindAny<T>() where T : UnityEngine.Component
         {
             // Cached under T's type name; FindObjectOfType only returns an active object.
-            T com = ObjectUtility.FindOrAddReference<T>(() => UnityEngine.Object.FindObjectOfType<T>());
-            return com;
+            return ObjectUtility.FindOrAddReference<T>(() => UnityEngine.Object.FindObjectOfType<T>());
         }
     }
 }

@@ -10,8 +10,7 @@ namespace QuameNex
         {
             // GameObject.Find only sees active objects; the result is cached by path until
             // collected.
-            GameObject goRet = ObjectUtility.FindOrAddReference<GameObject>(i_uri, (m) => GameObject.Find(m));
-            return goRet;
+            return ObjectUtility.FindOrAddReference<GameObject>(i_uri, (m) => GameObject.Find(m));
         }
 
         /// <summary>
