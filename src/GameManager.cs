@@ -794,7 +794,7 @@ public class GameManager : MonoBehaviour {
 		if(_isPrevRankingViewSet == false
 		   && _CurrentTime.DayOfWeek == DayOfWeek.Wednesday 
 		   && _CurrentTime.Hour == _LimitHours 
-		   && _CurrentTime.Minute == 0)
+		   && _CurrentTime.Minute == _LimitMinutes)
 		{
 			_isClockEndSet = true;
 			// This flag only opens the window; PrevRankingCallProcess makes the actual requests,

@@ -264,7 +264,7 @@ public class RoomListManager : MonoBehaviour
             item.transform.FindChild(s_PlayerCount).GetComponent<UILabel>().text
                 = i_list[i].mPlayerCount + "/" + i_list[i].mMaxUserNum;
             item.transform.FindChild(s_GameMode).GetComponent<UILabel>().text
-                = i_list[i].mMode == 0 ? "차례대로 진행" : "동시게임 진행";
+                = i_list[i].mMode == (int)LOBGameMode.TurnByTurn ? "차례대로 진행" : "동시게임 진행";
             item.transform.FindChild(s_JoinButton).GetComponent<UIButton>().isEnabled
                 = i_list[i].enterRoom;
             EventDelegate.Add(item.transform.FindChild(s_JoinButton).GetComponent<UIButton>().onClick, OnClickButtonJoinRoom);

@@ -622,7 +622,7 @@ public class WBGameProcess : MonoBehaviour
             this.UserImgSet((int)mUserImgState);
             this.TeacherImgSet(1);
             this.UserActionStart(0);
-            RoundResultDataSave("[47C83E]" + _questionStr + "[-]", 0);
+            RoundResultDataSave("[47C83E]" + _questionStr + "[-]", (int)AnswerResult.Correct);
             // Advancing depends on the next round key existing. Question keys are assumed to be
             // consecutive round indexes.
             int _renewCorrect = WBData.mCurrentRound + 1;
