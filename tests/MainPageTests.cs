@@ -309,6 +309,8 @@ public static class StartupHook
 		var zone = TimeZoneInfo.CreateCustomTimeZone("test", TimeSpan.Zero, "test", "test");
 		typeof(TimeZoneInfo).GetField("_baseUtcOffset", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(zone, now - DateTime.UtcNow);
 		object cache = typeof(TimeZoneInfo).GetField("s_cachedData", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-		cache.GetType().GetField("_localTimeZone", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cache, zone);
+		// Another thread reading the time may be making the cache's own local zone under the cache's lock: taking that lock keeps it from replacing this one.
+		lock (cache)
+			cache.GetType().GetField("_localTimeZone", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cache, zone);
 	}
 }
