@@ -131,11 +131,11 @@ public class RoomListManager : MonoBehaviour
         listRoomListData = SetlistRoomListData(i_list, option);
         SetPageData(listRoomListData);
         SetRoomEnterBool();
-        if (titleState != RoomListRangeState.none) listRoomListData.Sort(titleState == RoomListRangeState.asc ? (Comparison<RoomListData>)RoomTitleAscSort : RoomTitleDesSort);
-        if (roundState != RoomListRangeState.none) listRoomListData.Sort(roundState == RoomListRangeState.asc ? (Comparison<RoomListData>)RoundAscSort : RoundDesSort);
-        if (playerCountState != RoomListRangeState.none) listRoomListData.Sort(playerCountState == RoomListRangeState.asc ? (Comparison<RoomListData>)PlayerCountAscSort : PlayerCountDesSort);
-        if (gameTypeState != RoomListRangeState.none) listRoomListData.Sort(gameTypeState == RoomListRangeState.asc ? (Comparison<RoomListData>)GameTypeAscSort : GameTypeDesSort);
-        if (joinPossibilityState != RoomListRangeState.none) listRoomListData.Sort(joinPossibilityState == RoomListRangeState.asc ? (Comparison<RoomListData>)JoinPossibilityAscSort : JoinPossibilityDesSort);
+        SortByState(titleState, RoomTitleAscSort, RoomTitleDesSort);
+        SortByState(roundState, RoundAscSort, RoundDesSort);
+        SortByState(playerCountState, PlayerCountAscSort, PlayerCountDesSort);
+        SortByState(gameTypeState, GameTypeAscSort, GameTypeDesSort);
+        SortByState(joinPossibilityState, JoinPossibilityAscSort, JoinPossibilityDesSort);
         RoomListViewProcess(listRoomListData);
     }
     public void RoomListNull()
@@ -320,6 +320,14 @@ public class RoomListManager : MonoBehaviour
         playerCountButtonImgSet();
         gameTypeButtonImgSet();
         joinPossibilityButtonImgSet();
+    }
+    /// <summary>
+    /// Sorts the stored list as a column's state shows: none leaves it as it is.
+    /// </summary>
+    private void SortByState(RoomListRangeState i_state, Comparison<RoomListData> i_ascSort, Comparison<RoomListData> i_desSort)
+    {
+        if (i_state == RoomListRangeState.asc) listRoomListData.Sort(i_ascSort);
+        else if (i_state == RoomListRangeState.des) listRoomListData.Sort(i_desSort);
     }
     private void titleButtonImgSet()
     {
